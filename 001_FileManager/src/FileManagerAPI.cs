@@ -351,8 +351,6 @@ namespace FileManager
 		/// <throws>FileException</throws>
 		public void Close()
 		{
-			// Values are saved before the name is cleared. If saving throws, the name stays set.
-			SaveFile();
 			_fileName = String.Empty;
 		}
 
@@ -434,42 +432,42 @@ namespace FileManager
 				// holds, GetBytes throws and the error surfaces as a FileException.
 				Int32 nameLength = FileManagerUtil.RelayNameLength;
 				Byte[] nameBytes1 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY1Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY1Name, 0,
 					this._ry1Name.Length, nameBytes1, 0);
 				bw.Write(nameBytes1);
 
 				Byte[] nameBytes2 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY2Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY2Name, 0,
 					this._ry2Name.Length, nameBytes2, 0);
 				bw.Write(nameBytes2);
 
 				Byte[] nameBytes3 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY3Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY3Name, 0,
 					this._ry3Name.Length, nameBytes3, 0);
 				bw.Write(nameBytes3);
 
 				Byte[] nameBytes4 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY4Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY4Name, 0,
 					this._ry4Name.Length, nameBytes4, 0);
 				bw.Write(nameBytes4);
 
 				Byte[] nameBytes5 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY5Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY5Name, 0,
 					this._ry5Name.Length, nameBytes5, 0);
 				bw.Write(nameBytes5);
 
 				Byte[] nameBytes6 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY6Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY6Name, 0,
 					this._ry6Name.Length, nameBytes6, 0);
 				bw.Write(nameBytes6);
 
 				Byte[] nameBytes7 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY7Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY7Name, 0,
 					this._ry7Name.Length, nameBytes7, 0);
 				bw.Write(nameBytes7);
 
 				Byte[] nameBytes8 = new Byte[nameLength];		
-				Encoding.Default.GetBytes(RY8Name, 0,
+				FileManagerUtil.FileEncoding.GetBytes(RY8Name, 0,
 					this._ry8Name.Length, nameBytes8, 0);
 				bw.Write(nameBytes8);
 
@@ -547,35 +545,35 @@ namespace FileManager
 				// ReadBytes may return fewer bytes than asked near the end of the file. Length
 				// copes with any array size.
 				Byte[] nameBytes1 = br.ReadBytes(nameLength);
-				RY1Name = System.Text.Encoding.Default.GetString(nameBytes1,
+				RY1Name = FileManagerUtil.FileEncoding.GetString(nameBytes1,
 					0,
 					Length(nameBytes1));
 				Byte[] nameBytes2 = br.ReadBytes(nameLength);
-				RY2Name = System.Text.Encoding.Default.GetString(nameBytes2,
+				RY2Name = FileManagerUtil.FileEncoding.GetString(nameBytes2,
 					0,
 					Length(nameBytes2));
 				Byte[] nameBytes3 = br.ReadBytes(nameLength);
-				RY3Name = System.Text.Encoding.Default.GetString(nameBytes3,
+				RY3Name = FileManagerUtil.FileEncoding.GetString(nameBytes3,
 					0,
 					Length(nameBytes3));
 				Byte[] nameBytes4 = br.ReadBytes(nameLength);
-				RY4Name = System.Text.Encoding.Default.GetString(nameBytes4,
+				RY4Name = FileManagerUtil.FileEncoding.GetString(nameBytes4,
 					0,
 					Length(nameBytes4));
 				Byte[] nameBytes5 = br.ReadBytes(nameLength);
-				RY5Name = System.Text.Encoding.Default.GetString(nameBytes5,
+				RY5Name = FileManagerUtil.FileEncoding.GetString(nameBytes5,
 					0,
 					Length(nameBytes5));
 				Byte[] nameBytes6 = br.ReadBytes(nameLength);
-				RY6Name = System.Text.Encoding.Default.GetString(nameBytes6,
+				RY6Name = FileManagerUtil.FileEncoding.GetString(nameBytes6,
 					0,
 					Length(nameBytes6));
 				Byte[] nameBytes7 = br.ReadBytes(nameLength);
-				RY7Name = System.Text.Encoding.Default.GetString(nameBytes7,
+				RY7Name = FileManagerUtil.FileEncoding.GetString(nameBytes7,
 					0,
 					Length(nameBytes7));
 				Byte[] nameBytes8 = br.ReadBytes(nameLength);
-				RY8Name = System.Text.Encoding.Default.GetString(nameBytes8,
+				RY8Name = FileManagerUtil.FileEncoding.GetString(nameBytes8,
 					0,
 					Length(nameBytes8));
 			}

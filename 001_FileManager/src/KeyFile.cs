@@ -131,7 +131,7 @@ namespace FileManager
 		/// </summary>
 		public KeyFile()
 		{
-			_fileName = null;
+			_fileName = "";
 			Keys = new	INIFile();
 		}
 

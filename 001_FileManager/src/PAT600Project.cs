@@ -446,7 +446,7 @@ namespace FileManager
 			string []TargetFileNames   = new string[3];
 			TargetFileNames[0] = FileManagerUtil.DefSchInfFileName;
 			TargetFileNames[1] = FileManagerUtil.DefKeyConfFileName;
-			TargetFileNames[2] = FileManagerUtil.DefSetupFileName;
+			TargetFileNames[2] = this._projectFile.GetSetupFilename();
 
 			//Destination Directory on Export Drive ( SCR, SCR, SETUP)
 			string []DestinationDirectory  = new string[3]; 
@@ -494,7 +494,7 @@ namespace FileManager
 			string []TargetFileNames   = new string[3];
 			TargetFileNames[0] = FileManagerUtil.DefSchInfFileName;
 			TargetFileNames[1] = FileManagerUtil.DefKeyConfFileName;
-			TargetFileNames[2] = FileManagerUtil.DefSetupFileName;
+			TargetFileNames[2] = this._projectFile.GetSetupFilename();
 
 			ArrayList srcDestPathArray = new ArrayList();
 
@@ -556,10 +556,10 @@ namespace FileManager
 
 			try
 			{
-				strSchFileName        = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefScheduleFileName;
-				strPatFileName        = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefPatternFileName;
-				strPlFileName         = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefPlayListFileName;
-				strKeyFileName        = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefKeyFileName;
+				strSchFileName        = this._projectFile.ProjectPath + "\\" + this._projectFile.GetScheduleFilename();
+				strPatFileName        = this._projectFile.ProjectPath + "\\" + this._projectFile.GetPatternFilename();
+				strPlFileName         = this._projectFile.ProjectPath + "\\" + this._projectFile.GetPlFilename();
+				strKeyFileName        = this._projectFile.ProjectPath + "\\" + this._projectFile.GetKeyFilename();
 				strSchInfFileName     = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefSchInfFileName;
 				strKeyConfInfFileName = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefKeyConfFileName ;
 
@@ -635,10 +635,10 @@ namespace FileManager
 			string strKeyConfInfFileName;
 			try
 			{
-				strSchFileName      = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefScheduleFileName;
-				strPatFileName        = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefPatternFileName;
-				strPlFileName         = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefPlayListFileName;
-				strKeyFileName        = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefKeyFileName;
+				strSchFileName      = this._projectFile.ProjectPath + "\\" + this._projectFile.GetScheduleFilename();
+				strPatFileName        = this._projectFile.ProjectPath + "\\" + this._projectFile.GetPatternFilename();
+				strPlFileName         = this._projectFile.ProjectPath + "\\" + this._projectFile.GetPlFilename();
+				strKeyFileName        = this._projectFile.ProjectPath + "\\" + this._projectFile.GetKeyFilename();
 				strSchInfFileName     = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefSchInfFileName;
 				strKeyConfInfFileName = this._projectFile.ProjectPath + "\\" + FileManagerUtil.DefKeyConfFileName ;
 

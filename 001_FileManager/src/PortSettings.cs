@@ -55,7 +55,7 @@ namespace FileManager
                         else
                         {
                         // 領域が足りないと判断した以外OSがセットしたエラーのサマリーを参照して例外処理を行う
-                            Marshal.ThrowExceptionForHR(Marshal.GetLastWin32Error());
+                            Marshal.ThrowExceptionForHR(Marshal.GetHRForLastWin32Error());
                         }
                     }
                     finally
