@@ -2,14 +2,11 @@ using System;
 using System.Windows.Forms;
 using ErrorLogger;
 using SourceGrid2;
-using SourceGrid2.Cells.Virtual;
 using SourceGrid2.Cells;
 using SourceGrid2.Selection;
-using SourceGrid2.Cells.Editors;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.VisualModels;
 using SourceGrid2.BehaviorModels;
-using SourceGrid2.Conditions;
 
 
 namespace TORNEVAN

@@ -3,27 +3,16 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
 
-using Privotra.Library.Common;
 
-using MonthCalendar;
 
 using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
-using SourceGrid2.Cells.Virtual;
-using SourceGrid2.Cells.Modifiers;
-using SourceGrid2.Conditions;
 using SourceGrid2.DataModels;
-using SourceGrid2.Events;
 using SourceGrid2.VisualModels;
 using SourceGrid2.Selection;
 using SourceGrid2.BehaviorModels;
-using SourceGrid2.ToolTipText;
-using SourceGrid2.Ranges;
 
-using SourceGridEx2;
-using SourceGridEx2.Cells;
-using SourceGridEx2.Cells.Virtual;
 
 
 namespace TORNEVAN

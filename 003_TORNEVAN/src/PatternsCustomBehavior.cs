@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using FileManager;
 using Framework;
 using SourceGrid2;
-using SourceGrid2.Cells.Virtual;
 using System.Drawing;
 using ErrorLogger;
 using VisualModels = SourceGrid2.VisualModels;

@@ -8,7 +8,6 @@ using SourceGrid2;
 using SourceGrid2.Cells;
 using SourceGrid2.Cells.Real;
 using SourceGrid2.VisualModels;
-using SourceGrid2.Cells.Virtual;
 using SourceGrid2.BehaviorModels;
 using FileManager;
 using Framework;

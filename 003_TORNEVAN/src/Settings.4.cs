@@ -2,11 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using ErrorLogger;
-using MonthCalendar;
 
-using SourceLibrary;
-using SourceLibrary.Model;
-using SourceLibrary.Util;
 
 namespace TORNEVAN
 {

@@ -6,7 +6,6 @@ using System.IO;
 using ErrorLogger;
 using FileManager;
 using System.Windows.Forms;
-using MonthCalendar;
 using System.Collections.Generic;
 using SourceGrid2;
 using SourceGrid2.VisualModels;

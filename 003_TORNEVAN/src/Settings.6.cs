@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Toolbox;
-using FormItem;
 using SourceGrid2;
 
 namespace TORNEVAN

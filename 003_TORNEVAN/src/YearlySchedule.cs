@@ -10,8 +10,6 @@ namespace TORNEVAN
 	using FileManager;
 	using ErrorLogger;
 
-	// D-051206
-	using FileManager.Frame;
 
 	/// <summary>
 	/// Summary description for YearlySchedule.
