@@ -4,6 +4,9 @@ using System.Windows.Forms;
 using FileManager;
 using Xunit;
 
+// The program keeps its main window and project in statics, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TORNEVAN.Tests
 {
 	/// <summary>

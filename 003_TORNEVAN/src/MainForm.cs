@@ -203,12 +203,20 @@ namespace TORNEVAN
 		/// </summary>
 		private Type ScreenType(int item)
 		{
-			return null;
+			switch (item)
+			{
+				case 0: return typeof(WeeklySchedule);
+				default: return null;
+			}
 		}
 
 		private CommonForm CreateScreen(int item)
 		{
-			return null;
+			switch (item)
+			{
+				case 0: return new WeeklySchedule();
+				default: return null;
+			}
 		}
 		#endregion
 

@@ -88,6 +88,17 @@ namespace TORNEVAN
 
 		//=======================================================================================
 		#region Methods
+		public WeeklySchedule()
+		{
+			InitializeComponent();
+			this.tileItems = new TileListItem[7];
+			this.btnAssign = new System.Windows.Forms.Button[7];
+			this._weekDays = new string[7];
+			this._weekKeys = new string[] { "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday", "Sunday" };
+			this._overlappingDays = new int[7];
+			this._assignButtonSize = new System.Drawing.Size( 60, 23 );
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -258,8 +269,7 @@ namespace TORNEVAN
 
 				//The menu edit and delete item were visible.  Since we deleted the information
 				//from the day, remove them.
-				mnuWeek.MenuItems.Remove( mnuEdit );
-				mnuWeek.MenuItems.Remove( mnuDel );
+				mnuWeek.MenuItems.Clear();
 			
 				//Patterns or Schedules have been changed, but they haven't been saved	
 				SetDirty( true );
@@ -379,8 +389,7 @@ namespace TORNEVAN
 			{
 				// Both items are removed on every click and added back only for a day that has a
 				// pattern, so an empty day shows an empty context menu.
-				mnuWeek.MenuItems.Remove( mnuEdit );
-				mnuWeek.MenuItems.Remove( mnuDel );
+				mnuWeek.MenuItems.Clear();
 				SelectNoPatterns();
 
 				if ( null == t )
@@ -1149,8 +1158,8 @@ namespace TORNEVAN
 		/// <param name="ex">runtime exception</param>
 		internal void HandleException( Exception ex )
 		{
-			// Calls itself with the same argument, so any call recurses without end.
-			HandleException( ex );
+			ErrorLog.Write( LogType.FILE, ex );
+			ErrorLog.Show( LogType.FILE, ex );
 		}
 
 
