@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Framework.Controls.OLBar;
+
+namespace TORNEVAN.Tests
+{
+	/// <summary>
+	/// A new project in the main window, with a user's clicks and typing on the screens.
+	/// </summary>
+	public class ScreenHelper : IDisposable
+	{
+		public readonly string Dir;
+		public readonly MainForm Main;
+
+		public ScreenHelper()
+		{
+			Dir = Path.Combine(Path.GetTempPath(), "tornevan-test-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Dir);
+			MainForm.ExeInstalledDir = AppDomain.CurrentDomain.BaseDirectory;
+			Main = new MainForm();
+			Main.Show();
+			Main.NewProject(Path.Combine(Dir, "Demo.prj"));
+		}
+
+		public void Dispose()
+		{
+			if (_answerer != null)
+				_answerer.Dispose();
+			Main.HasProjectChanged = false;
+			Main.Close();
+			Main.Dispose();
+			Directory.Delete(Dir, true);
+		}
+
+		/// <summary>
+		/// Answers each message box that comes up with this button, until Dispose.
+		/// </summary>
+		public void Answer(DialogResult answer)
+		{
+			if (_answerer == null)
+			{
+				_answerer = new Timer();
+				_answerer.Interval = 100;
+				_answerer.Tick += delegate
+				{
+					foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+					{
+						if (form.GetType().Name != "MessageBoxForm")
+							continue;
+						Asked++;
+						foreach (Control control in form.Controls)
+						{
+							Button button = control as Button;
+							if (button != null && button.Text.Replace("&", "") == _answer.ToString())
+								button.PerformClick();
+						}
+					}
+				};
+				_answerer.Start();
+			}
+			_answer = answer;
+		}
+
+		private Timer _answerer;
+		private DialogResult _answer;
+		public int Asked;
+
+		public static void Pump()
+		{
+			for (int i = 0; i < 20; i++)
+				Application.DoEvents();
+		}
+
+		public static object Field(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (field != null)
+					return field.GetValue(owner);
+			}
+			return null;
+		}
+
+		private static void Raise(Control control, string method, EventArgs e)
+		{
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>
+		/// Clicks the item of the main window's bar that opens a screen (0 weekly, 1 yearly, ...).
+		/// </summary>
+		public Form OpenScreen(int item)
+		{
+			OLBar bar = (OLBar)Field(Main, "olBar");
+			Raise(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 50, 24 + item * 28 + 10, 0));
+			Pump();
+			return Main.ActiveMdiChild;
+		}
+
+		/// <summary>
+		/// Clicks the middle of a cell: rows are 20 pixels high.
+		/// </summary>
+		public static void Click(SourceGrid2.Grid grid, int row, int col)
+		{
+			int x = 3;
+			for (int c = 0; c < col; c++)
+				x += grid.Columns[c].Width;
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, row * 20 + 10 + grid.AutoScrollPosition.Y, 0);
+			Raise(grid, "OnMouseDown", e);
+			Raise(grid, "OnMouseUp", e);
+			Pump();
+		}
+
+		/// <summary>
+		/// Clicks a cell, types the text into its editor and presses Enter.
+		/// </summary>
+		public static void Type(SourceGrid2.Grid grid, int row, int col, string text)
+		{
+			Click(grid, row, col);
+			TextBox editor = null;
+			foreach (Control control in grid.Controls)
+				editor = control as TextBox;
+			editor.Text = text;
+			Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+			Pump();
+		}
+	}
+}
