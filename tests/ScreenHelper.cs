@@ -63,6 +63,43 @@ namespace TORNEVAN.Tests
 			_answer = answer;
 		}
 
+		/// <summary>
+		/// Runs the action once on the next form of that type that comes up (a modal dialog).
+		/// </summary>
+		public void When<T>(Action<T> action) where T : Form
+		{
+			Timer timer = new Timer();
+			timer.Interval = 150;
+			timer.Tick += delegate
+			{
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+				{
+					if (form is T && form.Visible)
+					{
+						timer.Dispose();
+						action((T)form);
+						return;
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// Runs the action once from the message loop that is running then.
+		/// </summary>
+		public static void Later(Action action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				timer.Dispose();
+				action();
+			};
+			timer.Start();
+		}
+
 		private Timer _answerer;
 		private DialogResult _answer;
 		public int Asked;
@@ -103,6 +140,13 @@ namespace TORNEVAN.Tests
 		/// <summary>
 		/// Clicks the middle of a cell: rows are 20 pixels high.
 		/// </summary>
+		public static void DoubleClick(SourceGrid2.Grid grid, int row, int col)
+		{
+			Click(grid, row, col);
+			Raise(grid, "OnDoubleClick", EventArgs.Empty);
+			Pump();
+		}
+
 		public static void Click(SourceGrid2.Grid grid, int row, int col)
 		{
 			int x = 3;
