@@ -176,6 +176,18 @@ namespace TORNEVAN.Tests
 		}
 
 		[Fact]
+		public void SerialPortsAreListedUnderComNames()
+		{
+			int devices = 0;
+			foreach (string pattern in new string[] { "ttyS*", "ttyUSB*", "ttyACM*" })
+				devices += Directory.GetFiles("/dev", pattern).Length;
+			ArrayList ports = PortSettings.QueryCOMPorts();
+			Assert.Equal(devices, ports.Count);
+			for (int i = 0; i < ports.Count; i++)
+				Assert.Equal("COM" + (i + 1), ports[i]);
+		}
+
+		[Fact]
 		public void AMissingTemplateIsRefusedWithItsMessage()
 		{
 			string template = Path.Combine(_dir, "template");

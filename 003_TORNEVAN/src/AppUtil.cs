@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.IO;
 using System.Resources;
 using System.Windows.Forms;
 using FileManager;
@@ -77,6 +79,17 @@ namespace TORNEVAN
 		public static Project GetActiveProject()
 		{
 			return _mainForm.GetActiveProject();
+		}
+
+		/// <summary>
+		/// The link to the device, kept in the folder the setting DeviceFolder names.
+		/// </summary>
+		public static Communication GetCommunication()
+		{
+			string folder = ConfigurationManager.AppSettings["DeviceFolder"];
+			if (folder == null || folder.Length == 0)
+				folder = Path.Combine(Path.GetTempPath(), "TORNEVAN-Device");
+			return new Communication(folder);
 		}
 
 		public static void DoEvents()
