@@ -107,6 +107,23 @@ namespace TORNEVAN.Tests
 		}
 
 		[Fact]
+		public void EditADaysPatternWithItsNeighbours()
+		{
+			WeeklySchedule weekly = WeekWithPatterns("Morning", "Evening", "Early");
+			Assign(weekly, 6, 2);
+			Assign(weekly, 1, 3);
+			Assign(weekly, 0, 1);
+			string opened = null;
+			_screens.When<PatternEdit>(delegate(PatternEdit editor)
+			{
+				opened = editor.Pattern_Name + "," + editor.PreviousPattern + "," + editor.NextPattern;
+				((Button)ScreenHelper.Field(editor, "btnCancel")).PerformClick();
+			});
+			((MenuItem)ScreenHelper.Field(weekly, "mnuEdit")).PerformClick();
+			Assert.Equal("Morning,Evening,Early", opened);
+		}
+
+		[Fact]
 		public void APatternRunningPastMidnightOverlapsTheNextMorning()
 		{
 			WeeklySchedule weekly = WeekWithPatterns("Late", "Early", "Noon");

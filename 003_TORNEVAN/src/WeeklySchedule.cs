@@ -320,7 +320,7 @@ namespace TORNEVAN
 			// whether or not the form is dirty, and only the final dirty flag differs.
 			try
 			{
-				SaveSchedule();
+				bRet = SaveSchedule();
 
 				//fix the selected pattern.
 				SelectPatternRow();
@@ -331,17 +331,18 @@ namespace TORNEVAN
 				//to perform this action here.
 				if ( DirtyForm )
 				{
-					SavePatterns();
+					bRet = SavePatterns() && bRet;
 					SetDirty( true );
 				}
 				else
 				{
-					SavePatterns();
+					bRet = SavePatterns() && bRet;
 					SetDirty( false );
 				}
 			}
 			catch ( Exception ex )
 			{
+				bRet = false;
 				HandleException( ex );
 			} 
 
