@@ -66,6 +66,7 @@ namespace TORNEVAN.Tests
 			});
 			ScreenHelper.Click(patterns, 1, 2);
 
+			Assert.Null(_screens.Failure);
 			Assert.Equal(4, rows);
 			INIFile saved = PatternCreation.AllPatterns.Patterns;
 			Assert.Equal("2", saved.GetValue("Morning", AppUtil.PatternMakePlayNum));

@@ -51,6 +51,21 @@ namespace TORNEVAN.Tests
 		}
 
 		[Fact]
+		public void DeleteAPatternByClearingItsName()
+		{
+			WeeklySchedule weekly = WeekWithPatterns("Morning", "Evening");
+			Assign(weekly, 0, 1);
+			_screens.Answer(DialogResult.No);
+			ScreenHelper.Type(weekly.PatternGrid, 1, 0, "");
+			Assert.Equal("Morning", weekly.PatternGrid[1, 0].DisplayText);
+			_screens.Answer(DialogResult.Yes);
+			ScreenHelper.Type(weekly.PatternGrid, 1, 0, "");
+			Assert.Equal(new System.Collections.ArrayList { "Evening" }, PatternCreation.AllPatterns.GetPatternNames());
+			Assert.Equal("", weekly.TileItem[0].Description);
+			Assert.IsType<SourceGrid2.Cells.Real.Cell>(weekly.PatternGrid[1, 2]);
+		}
+
+		[Fact]
 		public void NamesThatTheListRefusesAreRestored()
 		{
 			WeeklySchedule weekly = (WeeklySchedule)_screens.OpenScreen(0);

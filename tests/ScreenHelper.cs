@@ -77,7 +77,15 @@ namespace TORNEVAN.Tests
 					if (form is T && form.Visible)
 					{
 						timer.Dispose();
-						action((T)form);
+						try
+						{
+							action((T)form);
+						}
+						catch (Exception ex)
+						{
+							Failure = ex;
+							form.Close();
+						}
 						return;
 					}
 				}
@@ -99,6 +107,11 @@ namespace TORNEVAN.Tests
 			};
 			timer.Start();
 		}
+
+		/// <summary>
+		/// What went wrong inside an action on a dialog; the dialog is then closed.
+		/// </summary>
+		public Exception Failure;
 
 		private Timer _answerer;
 		private DialogResult _answer;
