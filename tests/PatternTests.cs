@@ -76,5 +76,44 @@ namespace TORNEVAN.Tests
 			Assert.Equal("two relays", patterns[1, 1].DisplayText);
 			Assert.Equal(2, PatternCreation.TotalPatternSteps);
 		}
+
+		[Fact]
+		public void CopyPasteAndDeleteStepsThenCancelAsks()
+		{
+			WeeklySchedule weekly = (WeeklySchedule)_screens.OpenScreen(0);
+			ScreenHelper.Type(weekly.PatternGrid, 1, 0, "Morning");
+			INIFile patterns = PatternCreation.AllPatterns.Patterns;
+			patterns.ModifyValue("Morning", AppUtil.PatternMakePlayNum, "1");
+			patterns.AddValue("Morning", string.Format(AppUtil.PatternMakeStartTimeKeyFmt, 1), "08:00:00");
+			patterns.AddValue("Morning", string.Format(AppUtil.PatternMakeEndTimeKeyFmt, 1), "08:00:10");
+			patterns.AddValue("Morning", string.Format(AppUtil.PatternMakeRYKeyFmt, 1), "1");
+
+			int pasted = 0, overlap = 0, deleted = 0;
+			_screens.When<PatternEdit>(delegate(PatternEdit editor)
+			{
+				Grid steps = Get<Grid>(editor, "grdSteps");
+				ScreenHelper.Click(steps, 1, 1);
+				ScreenHelper.Key(steps, Keys.Control | Keys.C);
+				ScreenHelper.Click(steps, 2, 1);
+				ScreenHelper.Key(steps, Keys.Control | Keys.V);
+				pasted = steps.RowsCount;
+				for (int row = 1; row < steps.RowsCount; row++)
+					if (Convert.ToBoolean(steps[row, 8].Value))
+						overlap++;
+				ScreenHelper.Click(steps, 2, 1);
+				ScreenHelper.Key(steps, Keys.Delete);
+				deleted = steps.RowsCount;
+				_screens.Answer(DialogResult.Yes);
+				Get<Button>(editor, "btnCancel").PerformClick();
+			});
+			ScreenHelper.Click(weekly.PatternGrid, 1, 2);
+
+			Assert.Null(_screens.Failure);
+			Assert.Equal(4, pasted);
+			Assert.Equal(2, overlap);
+			Assert.Equal(3, deleted);
+			Assert.Equal(1, _screens.Asked);
+			Assert.Null(PatternCreation.AllPatterns.Patterns.GetValue("Morning", string.Format(AppUtil.PatternMakeStartTimeKeyFmt, 2)));
+		}
 	}
 }

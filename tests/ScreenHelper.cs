@@ -153,6 +153,12 @@ namespace TORNEVAN.Tests
 		/// <summary>
 		/// Clicks the middle of a cell: rows are 20 pixels high.
 		/// </summary>
+		public static void Key(Control control, Keys keys)
+		{
+			Raise(control, "OnKeyDown", new KeyEventArgs(keys));
+			Pump();
+		}
+
 		public static void DoubleClick(SourceGrid2.Grid grid, int row, int col)
 		{
 			Click(grid, row, col);
