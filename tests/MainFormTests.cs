@@ -14,42 +14,24 @@ namespace TORNEVAN.Tests
 	/// </summary>
 	public class MainFormTests : IDisposable
 	{
-		/// <summary>
-		/// The main window with the save question answered.
-		/// </summary>
-		private class AnsweredMainForm : MainForm
-		{
-			public DialogResult Answer = DialogResult.No;
-			public int Asked;
-
-			protected override DialogResult AskSaveChanges()
-			{
-				Asked++;
-				return Answer;
-			}
-		}
-
+		private readonly ScreenHelper _screens = new ScreenHelper();
+		private readonly MainForm _form;
 		private readonly string _dir;
-		private readonly AnsweredMainForm _form;
 
 		public MainFormTests()
 		{
-			_dir = Path.Combine(Path.GetTempPath(), "tornevan-test-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_dir);
-			MainForm.ExeInstalledDir = AppDomain.CurrentDomain.BaseDirectory;
-			_form = new AnsweredMainForm();
+			_form = _screens.Main;
+			_dir = _screens.Dir;
 		}
 
 		public void Dispose()
 		{
-			_form.Dispose();
-			Directory.Delete(_dir, true);
+			_screens.Dispose();
 		}
 
 		[Fact]
 		public void NewOpenSaveAsAndCloseAProject()
 		{
-			Assert.True(_form.NewProject(Path.Combine(_dir, "Demo.prj")));
 			Assert.True(MainForm.isNewProject);
 			Assert.True(File.Exists(Path.Combine(_dir, "Demo", "Demo.prj")));
 			Assert.Same(_form.GetActiveProject(), AppUtil.GetActiveProject());
@@ -57,12 +39,12 @@ namespace TORNEVAN.Tests
 			_form.GetActiveProject().GetPatternFile().Save();
 
 			_form.HasProjectChanged = true;
-			_form.Answer = DialogResult.Cancel;
+			_screens.Answer(DialogResult.Cancel);
 			Assert.False(_form.CloseProject());
 			Assert.NotNull(_form.GetActiveProject());
-			_form.Answer = DialogResult.No;
+			_screens.Answer(DialogResult.No);
 			Assert.True(_form.CloseProject());
-			Assert.Equal(2, _form.Asked);
+			Assert.Equal(2, _screens.Asked);
 			Assert.Null(_form.GetActiveProject());
 
 			Assert.True(_form.OpenProject(Path.Combine(_dir, "Demo", "Demo.prj")));
@@ -71,13 +53,12 @@ namespace TORNEVAN.Tests
 			Assert.Equal("Copy", _form.GetActiveProject().GetProjectFile().ProjectName);
 			Assert.Equal("0", _form.GetActiveProject().GetPatternFile().Patterns.GetValue("Morning", "CHIMENUM"));
 			Assert.True(_form.CloseProject());
-			Assert.Equal(2, _form.Asked);
+			Assert.Equal(2, _screens.Asked);
 		}
 
 		[Fact]
 		public void ExportAndImportThroughADriveFolder()
 		{
-			_form.NewProject(Path.Combine(_dir, "Demo.prj"));
 			Project project = _form.GetActiveProject();
 			project.GetPatternFile().Patterns.AddValue("Morning", "CHIMENUM", "1");
 			project.GetPatternFile().Save();
@@ -97,7 +78,6 @@ namespace TORNEVAN.Tests
 		[Fact]
 		public void ConversionRefusesAMissingScript()
 		{
-			_form.NewProject(Path.Combine(_dir, "Demo.prj"));
 			File.Delete(Path.Combine(_dir, "Demo", "DEFAULT.KEY"));
 			string errMsg = "";
 			Assert.False(_form.GetActiveProject().Scr2Bin(ref errMsg));

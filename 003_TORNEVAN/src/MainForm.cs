@@ -359,7 +359,7 @@ namespace TORNEVAN
 				return true;
 			if (_hasProjectChanged)
 			{
-				DialogResult result = AskSaveChanges();
+				DialogResult result = MessageBox.Show(AppUtil.GetMessage("ERR_MF_SAVE"), AppUtil.ApplicationName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 				if (result == DialogResult.Cancel)
 					return false;
 				if (result == DialogResult.Yes && !SaveProject())
@@ -371,11 +371,6 @@ namespace TORNEVAN
 			_hasProjectChanged = false;
 			EnableProjectCommands();
 			return true;
-		}
-
-		protected virtual DialogResult AskSaveChanges()
-		{
-			return MessageBox.Show(AppUtil.GetMessage("ERR_MF_SAVE"), AppUtil.ApplicationName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 		}
 
 		private void CloseScreens()
