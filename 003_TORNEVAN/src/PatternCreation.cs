@@ -205,17 +205,21 @@ namespace TORNEVAN
 		{
 			name = (name == null) ? "" : name;
 			comment = (comment == null) ? "" : comment;
-			PatternEdit editor = new PatternEdit();
-			editor.Pattern_Name = name;
-			editor.Pattern_Comment = comment;
-			editor.RefPatternCreation = this;
-			editor.BlinkOnLoad = blinkOnLoad;
-			editor.PreviousPattern = (previous == null) ? "" : previous;
-			editor.NextPattern = (next == null) ? "" : next;
-			if (editor.ShowDialog(this) != DialogResult.OK)
-				return;
-			string newName = editor.Pattern_Name;
-			string newComment = editor.Pattern_Comment;
+			string newName;
+			string newComment;
+			using (PatternEdit editor = new PatternEdit())
+			{
+				editor.Pattern_Name = name;
+				editor.Pattern_Comment = comment;
+				editor.RefPatternCreation = this;
+				editor.BlinkOnLoad = blinkOnLoad;
+				editor.PreviousPattern = (previous == null) ? "" : previous;
+				editor.NextPattern = (next == null) ? "" : next;
+				if (editor.ShowDialog(this) != DialogResult.OK)
+					return;
+				newName = editor.Pattern_Name;
+				newComment = editor.Pattern_Comment;
+			}
 			if (newName != name && AllPatterns.Patterns.RenameCategory(name, newName))
 			{
 				PatternComments.CommentLst.RenameKey(_commentCategory, name, newName);
