@@ -166,6 +166,152 @@ namespace TORNEVAN.Tests
 			Assert.Equal(0, weekly.OverlapCount);
 		}
 
+		private YearlySchedule YearWithPatterns(params string[] names)
+		{
+			YearlySchedule yearly = (YearlySchedule)_screens.OpenScreen(1);
+			for (int i = 0; i < names.Length; i++)
+				ScreenHelper.Type(yearly.PatternGrid, i + 1, 0, names[i]);
+			return yearly;
+		}
+
+		private static void SetSpan(YearlySchedule yearly, int year, int month)
+		{
+			((ComboBox)ScreenHelper.Field(yearly, "cmbYear")).SelectedItem = year;
+			((ComboBox)ScreenHelper.Field(yearly, "cmbMonth")).SelectedIndex = month - 1;
+			((Button)ScreenHelper.Field(yearly, "btnSet")).PerformClick();
+		}
+
+		private static void AssignDays(YearlySchedule yearly, int patternRow, int panel, params int[] days)
+		{
+			foreach (int day in days)
+				ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[panel], day);
+			ScreenHelper.Click(yearly.PatternGrid, patternRow, 1);
+			yearly.BtnAssign.PerformClick();
+			ScreenHelper.Pump();
+		}
+
+		private static string[,] DatePatterns(YearlySchedule yearly)
+		{
+			return (string[,])ScreenHelper.Field(yearly, "_datePatterns");
+		}
+
+		[Fact]
+		public void AssignDeleteAndSaveDaysOfTheYear()
+		{
+			YearlySchedule yearly = YearWithPatterns("Morning", "Evening");
+			SetSpan(yearly, 2024, 11);
+			AssignDays(yearly, 1, 0, 5, 6);
+			AssignDays(yearly, 2, 2, 10);
+			Assert.Equal("Morning", DatePatterns(yearly)[10, 5]);
+			Assert.Equal("Evening", DatePatterns(yearly)[0, 9]);
+
+			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[0], 6);
+			((MenuItem)ScreenHelper.Field(yearly, "mnuDel")).PerformClick();
+			Assert.Null(DatePatterns(yearly)[10, 5]);
+
+			Reopen();
+			Assert.Equal("11", _screens.Main.GetActiveProject().GetYearFile().Year.GetValue("YEAR", "MONTH"));
+			INIFile schedule = _screens.Main.GetActiveProject().GetScheduleFile().Schedule;
+			Assert.Equal("Morning", schedule.GetValue("ROOT", "1105"));
+			Assert.Null(schedule.GetValue("ROOT", "1106"));
+			Assert.Equal("Evening", schedule.GetValue("ROOT", "0110"));
+			yearly = (YearlySchedule)_screens.OpenScreen(1);
+			Assert.Equal(2025, yearly.HalfYearCalander.CalanderMonth[2].ActiveMonth.Year);
+			Assert.Equal("Evening", DatePatterns(yearly)[0, 9]);
+		}
+
+		[Fact]
+		public void ExportTheScheduleToCsv()
+		{
+			YearlySchedule yearly = YearWithPatterns("Morning");
+			SetSpan(yearly, 2024, 11);
+			AssignDays(yearly, 1, 0, 5);
+			_screens.Answer(DialogResult.Yes);
+			string csv = Path.Combine(_screens.Dir, "year.csv");
+			_screens.FileDialog(csv);
+			((Button)ScreenHelper.Field(yearly, "csvOutputBtn")).PerformClick();
+			string[] lines = File.ReadAllLines(csv, FileManagerUtil.FileEncoding);
+			Assert.Equal("\u66DC\u65E5,\u30D1\u30BF\u30FC\u30F3", lines[0]);
+			Assert.Equal("MONDAY,", lines[1]);
+			Assert.Equal(new[] { "\u65E5\u4ED8,\u30D1\u30BF\u30FC\u30F3", "11/05,Morning" }, new[] { lines[8], lines[9] });
+		}
+
+		[Fact]
+		public void EditADateWithItsNeighbours()
+		{
+			YearlySchedule yearly = YearWithPatterns("Morning", "Evening", "Early");
+			SetSpan(yearly, 2024, 11);
+			AssignDays(yearly, 2, 1, 31);
+			AssignDays(yearly, 1, 2, 1);
+			AssignDays(yearly, 3, 2, 2);
+			string opened = null;
+			_screens.When<PatternEdit>(delegate(PatternEdit editor)
+			{
+				opened = editor.Pattern_Name + "," + editor.PreviousPattern + "," + editor.NextPattern;
+				((Button)ScreenHelper.Field(editor, "btnCancel")).PerformClick();
+			});
+			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[2], 1);
+			((MenuItem)ScreenHelper.Field(yearly, "mnuEdit")).PerformClick();
+			Assert.Equal("Morning,Evening,Early", opened);
+		}
+
+		[Fact]
+		public void MonthsArePagedFourAtATimeOverTheYearEnd()
+		{
+			YearlySchedule yearly = (YearlySchedule)_screens.OpenScreen(1);
+			SetSpan(yearly, 2024, 11);
+			Assert.Equal(2024, yearly.HalfYearCalander.beginYear);
+			LinkLabel next = (LinkLabel)ScreenHelper.Field(yearly, "linkNext");
+			LinkLabel prev = (LinkLabel)ScreenHelper.Field(yearly, "linkPrev");
+			Pabo.Calendar.MonthCalendar first = yearly.HalfYearCalander.CalanderMonth[0];
+			Assert.False(prev.Enabled);
+			ScreenHelper.Link(next);
+			ScreenHelper.Link(next);
+			Assert.Equal(new[] { 2025, 7 }, new[] { first.ActiveMonth.Year, first.ActiveMonth.Month });
+			Assert.Equal(10, yearly.HalfYearCalander.CalanderMonth[3].ActiveMonth.Month);
+			Assert.False(next.Enabled);
+			ScreenHelper.Link(prev);
+			ScreenHelper.Link(prev);
+			Assert.Equal(new[] { 2024, 11 }, new[] { first.ActiveMonth.Year, first.ActiveMonth.Month });
+			Assert.False(prev.Enabled);
+		}
+
+		[Fact]
+		public void TheTwentyNinthOfFebruaryIsKeptInANonLeapSpan()
+		{
+			YearlySchedule yearly = YearWithPatterns("Morning");
+			Assert.True(_screens.Main.SaveProject());
+			ScheduleFile schedule = _screens.Main.GetActiveProject().GetScheduleFile();
+			schedule.Schedule.AddValue("ROOT", "0229", "Morning");
+			schedule.Save();
+			yearly.CloseScreen();
+			yearly = (YearlySchedule)_screens.OpenScreen(1);
+			SetSpan(yearly, 2025, 1);
+			Assert.True(_screens.Main.SaveProject());
+			Assert.Equal("Morning", schedule.Schedule.GetValue("ROOT", "0229"));
+		}
+
+		[Fact]
+		public void APatternOnNewYearsEveOverlapsNewYearsDay()
+		{
+			YearlySchedule yearly = YearWithPatterns("Late", "Early");
+			INIFile patterns = PatternCreation.AllPatterns.Patterns;
+			AddRelayStep(patterns, "Late", "23:00:00", "25:00:00");
+			AddRelayStep(patterns, "Early", "00:30:00", "00:40:00");
+			SetSpan(yearly, 2024, 11);
+			AssignDays(yearly, 1, 1, 31);
+			AssignDays(yearly, 2, 2, 1);
+			_screens.Answer(DialogResult.Yes);
+			Assert.True(_screens.Main.SaveProject());
+			Assert.Equal(1, _screens.Asked);
+
+			yearly.CloseScreen();
+			yearly = (YearlySchedule)_screens.OpenScreen(1);
+			Assert.Equal(2, yearly.OverlapCount);
+			Assert.Contains(yearly.OverlappingDays, day => day.Month == 12 && day.Day == 31);
+			Assert.Contains(yearly.OverlappingDays, day => day.Month == 1 && day.Day == 1);
+		}
+
 		private static void AddRelayStep(INIFile patterns, string name, string start, string end)
 		{
 			patterns.ModifyValue(name, AppUtil.PatternMakePlayNum, "1");

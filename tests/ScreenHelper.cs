@@ -66,7 +66,7 @@ namespace TORNEVAN.Tests
 		/// <summary>
 		/// Runs the action once on the next form of that type that comes up (a modal dialog).
 		/// </summary>
-		public void When<T>(Action<T> action) where T : Form
+		public void When<T>(Action<T> action, string typeName = null) where T : Form
 		{
 			Timer timer = new Timer();
 			timer.Interval = 150;
@@ -74,7 +74,7 @@ namespace TORNEVAN.Tests
 			{
 				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
 				{
-					if (form is T && form.Visible)
+					if (form is T && form.Visible && (typeName == null || form.GetType().Name == typeName))
 					{
 						timer.Dispose();
 						try
@@ -91,6 +91,26 @@ namespace TORNEVAN.Tests
 				}
 			};
 			timer.Start();
+		}
+
+		/// <summary>
+		/// Types the path into the next file dialog that comes up and presses its Save or Open
+		/// button.
+		/// </summary>
+		public void FileDialog(string path)
+		{
+			When<Form>(delegate(Form dialog)
+			{
+				foreach (Control control in dialog.Controls)
+				{
+					ComboBox name = control as ComboBox;
+					if (name != null && control.GetType() == typeof(ComboBox) && name.DropDownStyle == ComboBoxStyle.DropDown)
+						name.Text = path;
+				}
+				foreach (Control control in dialog.Controls)
+					if (control is Button && (control.Text == "Save" || control.Text == "Open"))
+						((Button)control).PerformClick();
+			}, "DialogForm");
 		}
 
 		/// <summary>
@@ -174,6 +194,25 @@ namespace TORNEVAN.Tests
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, x, row * 20 + 10 + grid.AutoScrollPosition.Y, 0);
 			Raise(grid, "OnMouseDown", e);
 			Raise(grid, "OnMouseUp", e);
+			Pump();
+		}
+
+		public static void Link(LinkLabel link)
+		{
+			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+			Pump();
+		}
+
+		/// <summary>
+		/// Clicks a day of a month panel, in the middle of its cell.
+		/// </summary>
+		public static void Click(Pabo.Calendar.MonthCalendar month, int day)
+		{
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+			DateTime first = (DateTime)typeof(Pabo.Calendar.MonthCalendar).GetMethod("FirstCell", flags).Invoke(month, null);
+			int index = (new DateTime(month.ActiveMonth.Year, month.ActiveMonth.Month, day) - first).Days;
+			System.Drawing.Rectangle cell = (System.Drawing.Rectangle)typeof(Pabo.Calendar.MonthCalendar).GetMethod("CellBounds", flags).Invoke(month, new object[] { index });
+			Raise(month, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
 			Pump();
 		}
 

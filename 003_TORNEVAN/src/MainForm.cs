@@ -89,7 +89,7 @@ namespace TORNEVAN
 			this.StatusBar = new System.Windows.Forms.StatusBar();
 			this.StatusBar.Text = AppUtil.GetMessage("ID_READY");
 
-			this.ClientSize = new System.Drawing.Size(1024, 740);
+			this.ClientSize = new System.Drawing.Size(1240, 900);
 			this.Controls.Add(this.olBar);
 			this.Controls.Add(this.tbMain);
 			this.Controls.Add(this.StatusBar);
@@ -206,6 +206,7 @@ namespace TORNEVAN
 			switch (item)
 			{
 				case 0: return typeof(WeeklySchedule);
+				case 1: return typeof(YearlySchedule);
 				default: return null;
 			}
 		}
@@ -215,6 +216,7 @@ namespace TORNEVAN
 			switch (item)
 			{
 				case 0: return new WeeklySchedule();
+				case 1: return new YearlySchedule();
 				default: return null;
 			}
 		}

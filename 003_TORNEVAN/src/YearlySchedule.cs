@@ -120,6 +120,20 @@ namespace TORNEVAN
 
 		private System.ComponentModel.Container components = null;
 
+		public YearlySchedule()
+		{
+			InitializeComponent();
+			this.SelCount = new int[_monthsInCalender];
+			this.SelDays = new string[_monthsInCalender, 31];
+			this._datePatterns = new string[12, 31];
+			this._monthIndex = new int[12];
+			this._overlappingDays = new DateTime[366];
+			this._assignButtonSize = new Size(60, 23);
+			this._markupColor = Color.Blue;
+			this._overlapBlinkColor1 = Color.Red;
+			this._overlapBlinkColor2 = Color.Orange;
+		}
+
 		  
 		protected override void Dispose( bool disposing )
 		{
@@ -286,6 +300,7 @@ namespace TORNEVAN
 			{
 				this.SpawnPatternEdit();
 				this.halfYearCalander.ClearAllSelection();
+				Array.Clear(this.SelDays, 0, this.SelDays.Length);
 			}
 			catch (Exception ex)
 			{
@@ -313,8 +328,7 @@ namespace TORNEVAN
 					}
 				}
 				FormathalfYear();
-				this.mnuYear.MenuItems.Remove(this.mnuEdit);
-				this.mnuYear.MenuItems.Remove(this.mnuDel);
+				this.mnuYear.MenuItems.Clear();
 
 				for(int i = 0; i < _monthsInCalender; i++)
 				{
@@ -610,9 +624,8 @@ namespace TORNEVAN
 			try
 			{
 				Control c = (Control)sender;
-				int month = ((MonthCalendar)sender).ActiveMonth.Month;
-				this.mnuYear.MenuItems.Remove(this.mnuEdit);
-				this.mnuYear.MenuItems.Remove(this.mnuDel);
+				int month = ((Pabo.Calendar.MonthCalendar)sender).ActiveMonth.Month;
+				this.mnuYear.MenuItems.Clear();
 
 				int nthCal = 0;
 				int i, j;
@@ -737,8 +750,7 @@ namespace TORNEVAN
 					this.SelDays[nthCal, i] = selTemp[i];
 				}
 				
-				this.mnuYear.MenuItems.Remove(this.mnuEdit);
-				this.mnuYear.MenuItems.Remove(this.mnuDel);
+				this.mnuYear.MenuItems.Clear();
 
 				if (this.halfYearCalander.getNumberOfCurrentSelected()==0)
 				{
@@ -1020,6 +1032,7 @@ namespace TORNEVAN
 					return;
 				this.halfYearCalander.UpdatePatternInformation(pattern);
 				this.halfYearCalander.ClearAllSelection();//2005-12-15
+				Array.Clear(this.SelDays, 0, this.SelDays.Length);
 
 				this.FormathalfYear();
 				this.SetDirty(true);
@@ -1038,8 +1051,7 @@ namespace TORNEVAN
 				if (this._selectedYear.Equals(this.cmbYear.SelectedItem) && this._selectedMonth.Equals(this.cmbMonth.SelectedIndex+1))
 					return;			
 				this.halfYearCalander.beginMonth = this.cmbMonth.SelectedIndex+1;
-				String yearsel = this.cmbYear.SelectedItem as string;
-				this.halfYearCalander.beginYear = this.halfYearCalander.GetCorrespondMonth(yearsel);
+				this.halfYearCalander.beginYear = (int)this.cmbYear.SelectedItem;
 				if(this._loadLoaded)	//V1.1.4 add
 				{
 			    	this._selectedYear = int.Parse(this.cmbYear.SelectedItem.ToString());
@@ -1304,6 +1316,16 @@ namespace TORNEVAN
 			// cleared after all the setup calls that set it.
 			DirtyForm=false;
 				
+		}
+
+		/// <summary>
+		/// Redraws the four panels from the pattern table at once instead of waiting for the next
+		/// blink tick.
+		/// </summary>
+		private void FormathalfYear()
+		{
+			this.halfYearCalander.patternTbl = this._datePatterns;
+			this.blinkTimer_Tick(this, EventArgs.Empty);
 		}
 
 		private ScheduleFile GetDefaultScheduleFile()
