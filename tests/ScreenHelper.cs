@@ -217,15 +217,19 @@ namespace TORNEVAN.Tests
 		}
 
 		/// <summary>
-		/// Clicks a cell, types the text into its editor and presses Enter.
+		/// Clicks a cell, types the text into its editor (or picks it from its list) and presses
+		/// Enter.
 		/// </summary>
 		public static void Type(SourceGrid2.Grid grid, int row, int col, string text)
 		{
 			Click(grid, row, col);
-			TextBox editor = null;
-			foreach (Control control in grid.Controls)
-				editor = control as TextBox;
-			editor.Text = text;
+			if (grid.Controls.Count == 0)
+				Key(grid, Keys.F2);
+			Control editor = grid.Controls[0];
+			if (editor is ComboBox)
+				((ComboBox)editor).SelectedItem = text;
+			else
+				editor.Text = text;
 			Raise(editor, "OnKeyDown", new KeyEventArgs(Keys.Enter));
 			Pump();
 		}

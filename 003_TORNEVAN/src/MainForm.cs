@@ -207,6 +207,7 @@ namespace TORNEVAN
 			{
 				case 0: return typeof(WeeklySchedule);
 				case 1: return typeof(YearlySchedule);
+				case 2: return typeof(Settings);
 				default: return null;
 			}
 		}
@@ -217,6 +218,7 @@ namespace TORNEVAN
 			{
 				case 0: return new WeeklySchedule();
 				case 1: return new YearlySchedule();
+				case 2: return new Settings(new Framework.Controls.Frame());
 				default: return null;
 			}
 		}

@@ -565,7 +565,7 @@ namespace TORNEVAN
                 _playList[Index] = PList;
             }
             else if (Typ.Equals(PatStopKey) || Typ.Equals(RelStopKey) ||
-                     Typ.Equals(ChimeStopKey) || Typ.Equals(Non))
+                     Typ.Equals(ChimeStopKey) || Typ.Equals(Non) || Typ.Equals(Times))
             {
                 _type[Index] = Typ;
             }
@@ -613,8 +613,8 @@ namespace TORNEVAN
             }
             else if (Typ.Equals(Times))
             {
-                // The time announcement leaves _type[5] as it was and clears the other slots, the
-                // same as an unknown type.
+                // The time announcement clears the other slots.
+                _type[5] = Typ;
                 _pattern[5] = null;
                 _mode[5] = null;
                 _relay[5] = null;
@@ -634,7 +634,7 @@ namespace TORNEVAN
         {
             try
             {
-                int keyRows = 4, keyCols = 3;
+                int keyRows = 5, keyCols = 3;
                 int actRows = 7, actCols = 3;
                 // Activation input 2 gets one row more than activation input 1, for its separate
                 // "none" row.
