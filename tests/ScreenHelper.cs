@@ -99,6 +99,9 @@ namespace TORNEVAN.Tests
 		/// </summary>
 		public void FileDialog(string path)
 		{
+			// Mono's dialog starts in the folder it showed last, which an earlier run may have deleted.
+			typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+				.Invoke(null, new object[] { "FileDialog", "LastFolder", Path.GetDirectoryName(path) });
 			When<Form>(delegate(Form dialog)
 			{
 				foreach (Control control in dialog.Controls)

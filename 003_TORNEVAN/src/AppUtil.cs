@@ -82,14 +82,69 @@ namespace TORNEVAN
 		}
 
 		/// <summary>
-		/// The link to the device, kept in the folder the setting DeviceFolder names.
+		/// The one link to the device, kept in the folder the setting DeviceFolder names.
 		/// </summary>
 		public static Communication GetCommunication()
 		{
-			string folder = ConfigurationManager.AppSettings["DeviceFolder"];
-			if (folder == null || folder.Length == 0)
-				folder = Path.Combine(Path.GetTempPath(), "TORNEVAN-Device");
-			return new Communication(folder);
+			if (_communication == null)
+			{
+				string folder = ConfigurationManager.AppSettings["DeviceFolder"];
+				if (folder == null || folder.Length == 0)
+					folder = Path.Combine(Path.GetTempPath(), "TORNEVAN-Device");
+				_communication = new Communication(folder);
+			}
+			return _communication;
+		}
+
+		private static Communication _communication;
+
+		private static FolderSettings _folderSettings;
+
+		/// <summary>
+		/// The program's folders; the chime library is the setting ChimeLib, or ChimeLib in the
+		/// user's application data, and is created when missing.
+		/// </summary>
+		public static FolderSettings GetFolderSettings()
+		{
+			if (_folderSettings == null)
+			{
+				_folderSettings = new FolderSettings();
+				_folderSettings.ChimeLib = ConfigurationManager.AppSettings["ChimeLib"];
+				if (_folderSettings.ChimeLib == null || _folderSettings.ChimeLib.Length == 0)
+					_folderSettings.ChimeLib = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ApplicationName), "ChimeLib");
+			}
+			Directory.CreateDirectory(_folderSettings.ChimeLib);
+			return _folderSettings;
+		}
+
+		public static Config GetConfig()
+		{
+			return new Config();
+		}
+
+		/// <summary>
+		/// The folders whose sub-folders are drives (mounted media), from the setting DriveFolders.
+		/// </summary>
+		public static string[] DriveFolders = (ConfigurationManager.AppSettings["DriveFolders"] ?? "").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+
+		/// <summary>
+		/// The places chimes can be exported to. The first entry, the system drive, is not offered;
+		/// then the device reached through the device link, then each drive.
+		/// </summary>
+		public static System.Collections.ArrayList GetDriveList()
+		{
+			System.Collections.ArrayList drives = new System.Collections.ArrayList();
+			drives.Add(new DriveInfo(Path.GetPathRoot(Environment.CurrentDirectory), ""));
+			drives.Add(new DriveInfo(GetMessage("ID_OC_DEVICE"), ""));
+			foreach (string folder in DriveFolders)
+			{
+				if (Directory.Exists(folder))
+				{
+					foreach (string drive in Directory.GetDirectories(folder))
+						drives.Add(new DriveInfo(drive, Path.GetFileName(drive)));
+				}
+			}
+			return drives;
 		}
 
 		public static void DoEvents()
@@ -121,6 +176,37 @@ namespace TORNEVAN
 					return false;
 			}
 			return true;
+		}
+	}
+
+	/// <summary>
+	/// A place chimes are exported to: the drive's root folder (or the device's name) and its label.
+	/// </summary>
+	public class DriveInfo
+	{
+		public string Letter;
+		public string Name;
+
+		public DriveInfo(string letter, string name)
+		{
+			Letter = letter;
+			Name = name;
+		}
+	}
+
+	public class FolderSettings
+	{
+		public string ChimeLib;
+	}
+
+	/// <summary>
+	/// The program's configuration: the serial port of the device link.
+	/// </summary>
+	public class Config
+	{
+		public PortSettings GetPortSettings()
+		{
+			return new PortSettings();
 		}
 	}
 }

@@ -208,6 +208,7 @@ namespace TORNEVAN
 				case 0: return typeof(WeeklySchedule);
 				case 1: return typeof(YearlySchedule);
 				case 2: return typeof(Settings);
+				case 3: return typeof(OriginalChime);
 				default: return null;
 			}
 		}
@@ -219,6 +220,7 @@ namespace TORNEVAN
 				case 0: return new WeeklySchedule();
 				case 1: return new YearlySchedule();
 				case 2: return new Settings(new Framework.Controls.Frame());
+				case 3: return new OriginalChime(new Framework.Controls.Frame());
 				default: return null;
 			}
 		}

@@ -724,7 +724,7 @@ namespace TORNEVAN
 				// needs at least one drive tile to be selected.
 				reinitializeDeviceChimeGrid(driveTiles.SelectedItem.Title);
 				EnableScreen(true);
-				this.AppUtil.GetMainForm().DisableEditMenu(true);
+				AppUtil.GetMainForm().DisableEditMenu(true);
 				SetDirty(false);
                 // The form height is sized to end at the bottom of the log: export button bottom,
                 // plus the gap to the log label, plus the label height, plus the list height.
@@ -788,6 +788,7 @@ namespace TORNEVAN
 			{
 				// After an exception, SetDirty(false) is skipped, so the form stays dirty.
 				HandleException(ex);
+				return false;
 			}
 			return true;
 		}
@@ -800,7 +801,7 @@ namespace TORNEVAN
 			try
 			{
 				// This restores the Edit menu that Form1_Load disabled.
-				this.AppUtil.GetMainForm().DisableEditMenu(false);
+				AppUtil.GetMainForm().DisableEditMenu(false);
 				this.Close();
 			}
 			catch (Exception ex)
@@ -964,6 +965,8 @@ namespace TORNEVAN
 				}
 				DisplayLog(String.Format(AppUtil.GetMessage("MSG_OC_CHIME_LIST_UPDATED"),chimecount));
 				DisplayLog(AppUtil.GetMessage("ID_OC_READY"));
+				if (chimecount > 0)
+					SetDirty(true);
 
 			}
 			catch(Exception ex)
@@ -1009,7 +1012,7 @@ namespace TORNEVAN
                     {
                         continue;
                     }
-                    string deleteFile = string.Format("{0}\\CHIME\\{1}.jav", driveTiles.SelectedItem.Title, chimeName);
+                    string deleteFile = driveTiles.SelectedItem.Title + "\\CHIME\\" + string.Format(_encodedFileName, focusedRowindex);
                     
                     if (!yestoall)
                     {
@@ -1229,7 +1232,7 @@ namespace TORNEVAN
             
 			try
 			{
-				this.AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_CONNECTING");
+				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_CONNECTING");
 				string errMesg = "";
 				FileManager.PortSettings curPortSetting = AppUtil.GetConfig().GetPortSettings();
 				 long cRes = AppUtil.GetCommunication().
@@ -1244,11 +1247,11 @@ namespace TORNEVAN
 				// the status bar and in the log.
 				if(cRes != 200)
 				{
-					this.AppUtil.MDIForm.StatusBar.Text = errMesg;
+					AppUtil.MDIForm.StatusBar.Text = errMesg;
 					this.DisplayLog(errMesg);
 					return false;
 				}
-				this.AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_READY");
+				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_READY");
 				return true;
 			}
 			catch (System.Exception _saveException)
@@ -1293,7 +1296,7 @@ namespace TORNEVAN
 		{
 			try
 			{
-				this.AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_EXPORT");
+				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_EXPORT");
 				// Unsaved changes must either be saved or the export is abandoned. Declining
 				// cancels the export.
 				if(DirtyForm == true)
@@ -2011,12 +2014,12 @@ namespace TORNEVAN
 			if(screenStatus == true)
 			{
 				System.Windows.Forms.Cursor.Current = Cursors.Default;
-				this.AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_READY");
+				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_READY");
 			}
 			else
 			{
 				System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
-				this.AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_BUSY");
+				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage("ID_OC_BUSY");
 			}
 			for(int i = 0 ; i < this.Controls.Count ; i++)
 			{
@@ -2025,10 +2028,10 @@ namespace TORNEVAN
 				if(this.Controls[i] != lstLog)
 					this.Controls[i].Enabled = screenStatus;
 			}
-			this.AppUtil.GetMainForm().DisableFileMenu(!screenStatus);
-			this.AppUtil.GetMainForm().DisableToolsMenu(!screenStatus);
-			this.AppUtil.GetMainForm().DisableToolbar(!screenStatus);
-			this.AppUtil.GetMainForm().EnableOLBar(screenStatus);
+			AppUtil.GetMainForm().DisableFileMenu(!screenStatus);
+			AppUtil.GetMainForm().DisableToolsMenu(!screenStatus);
+			AppUtil.GetMainForm().DisableToolbar(!screenStatus);
+			AppUtil.GetMainForm().EnableOLBar(screenStatus);
 		}
 		/// <summary>
 		/// Used to log the events and arguments to the lstLog listbox
@@ -2041,7 +2044,7 @@ namespace TORNEVAN
 			// count is the number of lines that fit. The list scrolls down one line whenever
 			// TopIndex is more than a page above the end; for example, with 7 visible lines, 10
 			// items and TopIndex 2, it moves to 3 and shows items 3 to 9.
-			int count = lstLog.Height / lstLog.GetItemHeight(0);
+			int count = lstLog.Height / lstLog.ItemHeight;
 			lstLog.Items.Add(itemToBeLogged);
 			if(lstLog.TopIndex < lstLog.Items.Count - count) 
 				lstLog.TopIndex += 1;
@@ -2077,7 +2080,7 @@ namespace TORNEVAN
 			DirtyForm = dirtyStatus;
 			// Only setting dirty touches the main form. Clearing it leaves HasProjectChanged as it
 			// was.
-			if(DirtyForm) this.AppUtil.GetMainForm().HasProjectChanged = true;
+			if(DirtyForm) AppUtil.GetMainForm().HasProjectChanged = true;
 		}
 		internal void HandleException(Exception ex)
 		{
@@ -2098,7 +2101,7 @@ namespace TORNEVAN
                 fileopenDialog.RestoreDirectory = true;
             }
             if (DialogResult.Cancel == fileopenDialog.ShowDialog()) return;
-            string chimeFile = fileopenDialog.FileName;
+            string chimeFile = fileopenDialog.FileName.Replace('/', '\\');
             _chimeDialogInitialDir = chimeFile.Substring(0, chimeFile.LastIndexOf(@"\"));
             string chimeLib = AppUtil.GetFolderSettings().ChimeLib;
             string destFile = chimeLib + chimeFile.Substring(chimeFile.LastIndexOf(@"\"));
@@ -2199,7 +2202,8 @@ namespace TORNEVAN
             string root;
             string fileName;
             root = driveTiles.SelectedItem.Title;
-            fileName = grdDeviceChimeGrid[grdDeviceChimeGrid.Selection.SelectedRows[0].Index, 1].DisplayText;            
+            int slot = grdDeviceChimeGrid.Selection.SelectedRows[0].Index;
+            fileName = grdDeviceChimeGrid[slot, 1].DisplayText;            
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             // musicProc starts as an unstarted Process so that the finally block has something to
             // dispose even if Start throws.
@@ -2207,10 +2211,10 @@ namespace TORNEVAN
             try
             {
                 this.Cursor = Cursors.WaitCursor;
-                startInfo.FileName = MainForm.ExeInstalledDir + @".\PA_D_FilePlayer.exe";
+                startInfo.FileName = System.IO.Path.Combine(MainForm.ExeInstalledDir, "PA_D_FilePlayer.exe");
                 // An empty slot starts the player with no argument.
                 if (fileName != string.Empty)
-                    startInfo.Arguments = root + @"\CHIME\" + fileName + ".jav";
+                    startInfo.Arguments = root + @"\CHIME\" + string.Format(_encodedFileName, slot);
                 startInfo.CreateNoWindow = true;
                 startInfo.UseShellExecute = false;
 
@@ -2284,10 +2288,11 @@ namespace TORNEVAN
                 }
                 if (aIndex != chimeList.Length)     // found
                 {
-                    // The cell shows the name without ".jav", for example "CH000070".
-                    // DeleteFromChimeList and OnMusicPlaying append ".jav" to this text to rebuild
-                    // the device file path.
-                    curFile = chimeList[aIndex].Substring(0, 8); // Ignored last 4 chars of extention ".jav" 
+                    // The cell shows the chime's name from the chime list file, or the file's
+                    // name without ".jav", for example "CH000070", when the list has none.
+                    curFile = GetChimeFile().ChimesList.GetValue(_chimeCategory, string.Format(_chimeKey, coIndex));
+                    if (curFile == null || curFile.Length == 0)
+                        curFile = chimeList[aIndex].Substring(0, 8);
                     grdDeviceChimeGrid[coIndex, 1] = new SourceGrid2.Cells.Real.Cell(curFile);
                     grdDeviceChimeGrid[coIndex, 1].ColumnSpan = 2;
                     grdDeviceChimeGrid[coIndex, 1].Behaviors.Add(BrowseLinkBehaviour);
