@@ -2214,7 +2214,7 @@ namespace TORNEVAN
                 startInfo.FileName = System.IO.Path.Combine(MainForm.ExeInstalledDir, "PA_D_FilePlayer.exe");
                 // An empty slot starts the player with no argument.
                 if (fileName != string.Empty)
-                    startInfo.Arguments = root + @"\CHIME\" + string.Format(_encodedFileName, slot);
+                    startInfo.Arguments = "\"" + root + @"\CHIME\" + string.Format(_encodedFileName, slot) + "\"";
                 startInfo.CreateNoWindow = true;
                 startInfo.UseShellExecute = false;
 
