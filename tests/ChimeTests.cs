@@ -30,12 +30,17 @@ namespace TORNEVAN.Tests
 			_screens.Dispose();
 		}
 
+		private string Wav(string name, int rate, short channels)
+		{
+			return Wav(_screens.Dir, name, rate, channels);
+		}
+
 		/// <summary>
 		/// A 16-bit WAV file of half a second.
 		/// </summary>
-		private string Wav(string name, int rate, short channels)
+		internal static string Wav(string folder, string name, int rate, short channels)
 		{
-			string path = Path.Combine(_screens.Dir, name);
+			string path = Path.Combine(folder, name);
 			int bytes = rate / 2 * channels * 2;
 			using (BinaryWriter w = new BinaryWriter(File.Create(path)))
 			{

@@ -95,14 +95,24 @@ namespace TORNEVAN
 			TotalPatternSteps -= PatternSteps(patternName);
 		}
 
+		[System.Runtime.InteropServices.DllImport("riffmgr.dll", EntryPoint = "GetWAVPlayTime")]
+		private static extern int GetWAVPlayTime(string infilename);
+
 		/// <summary>
-		/// End of a chime step played replayCount times. The length of a chime is not known here,
-		/// so the step has no end time of its own and ends where it starts.
+		/// End of a chime step played replayCount times: the play number names a slot of the
+		/// chime list, whose chime is a WAV file of the chime library; its play time is in
+		/// thousandths of a second, rounded up to whole seconds. Without such a file the step has
+		/// no end time and ends where it starts.
 		/// </summary>
 		public static PatternClock CalculateEndTime(PatternClock start, string playListNo, int replayCount, ref bool hasEndTime)
 		{
-			hasEndTime = false;
-			return new PatternClock(start);
+			PatternClock end = new PatternClock(start);
+			string chime = AppUtil.GetActiveProject().GetChimesListFile().ChimesList.GetValue(" ", string.Format("{0}{1:00}", AppUtil.ActivationChime, Convert.ToInt32(playListNo)));
+			string file = System.IO.Path.Combine(AppUtil.GetFolderSettings().ChimeLib, chime + ".wav");
+			hasEndTime = chime != null && chime.Trim().Length > 0 && System.IO.File.Exists(file);
+			if (hasEndTime)
+				end.Add((GetWAVPlayTime(file) + 999) / 1000 * (long)replayCount);
+			return end;
 		}
 
 		/// <summary>

@@ -1320,12 +1320,16 @@ namespace TORNEVAN
 				_volume = numVolume.Value.ToString();
 			}
 
-			// Only one of end time and replay count is kept. The other is emptied, and
-			// _storeEndTime records which mode was saved, in the form Load expects.
+			// Only one of end time and replay count is stored; _storeEndTime records which mode
+			// was saved, in the form Load expects. In replay mode the end time shown is the one the
+			// replays give, as when the pattern is loaded.
 			if ( optReplayCnt.Checked )
 			{
 				_storeEndTime = false.ToString();
+				bool hasEndTime = true;
 				_endTime = string.Empty;
+				if (_activation.StartsWith(AppUtil.ActivationChime))
+					_endTime = PatternCreation.CalculateEndTime(PatternClock.Convert(_startTime), _activation.Substring(AppUtil.ActivationChime.Length), System.Convert.ToInt32(_replayCount), ref hasEndTime).GetString();
 			}
 			else
 			{
@@ -1413,8 +1417,8 @@ namespace TORNEVAN
 		// retrieve all the chimes in the chimes list
 		private void GetAllChimeNumbers()
 		{
-			// The entry under key " " holds the chime count. The loop trusts that count, so the
-			// key list must have at least that many entries.
+			// The entry under key " " holds the chime count; the key list holds that key and one
+			// key for each chime.
 			string countStr = _chimesLst.ChimesList.GetValue(" ", " ");
 
 			if ( countStr == null ) 
@@ -1427,9 +1431,9 @@ namespace TORNEVAN
 			if ( keys == null ) 
 				return;
 
-			for(int i = 0;i<cnt;i++)
+			for(int i = 0;i<=cnt;i++)
 			{
-				if(keys[i]!=null)
+				if(keys[i]!=null && keys[i]!=" ")
 				{
 					cboActivationNo.Items.Add(keys[i]); 
 				}
