@@ -1253,7 +1253,7 @@ namespace TORNEVAN
 			}
 			if(endTime.Length == 0)
 			{
-				ErrorLog.Write(LogType.FILE, string.Format(AppUtil.GetMessage("ERR_PATTERN_STEP_MAKE_ENDTIME_NOT_FOUND "), index));
+				ErrorLog.Write(LogType.FILE, string.Format(AppUtil.GetMessage("ERR_PATTERN_STEP_MAKE_ENDTIME_NOT_FOUND"), index));
 				return functionStatus;
 			}
 			endTimeClk = PatternClock.Convert(endTime);
