@@ -148,8 +148,7 @@ namespace TORNEVAN.Tests
 		private static void Drive(OriginalChime chime)
 		{
 			ControlListView tiles = (ControlListView)ScreenHelper.Field(chime, "driveTiles");
-			typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.Invoke(tiles, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tiles.HorizontalSpacing + 5, 2 * tiles.VerticleSpacing + tiles.ItemHeight + 5, 0) });
+			ScreenHelper.Raise(tiles, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, tiles.HorizontalSpacing + 5, 2 * tiles.VerticleSpacing + tiles.ItemHeight + 5, 0));
 			ScreenHelper.Pump();
 		}
 

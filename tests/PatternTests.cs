@@ -165,10 +165,7 @@ namespace TORNEVAN.Tests
 			Assert.Null(_screens.Failure);
 			// Half a second of sound counts as one second, played three times.
 			Assert.Equal("08:00:03", end);
-			Assert.True(_screens.Main.SaveProject());
-			Assert.True(_screens.Main.CloseProject());
-			Assert.True(_screens.Main.OpenProject(Path.Combine(_screens.Dir, "Demo", "Demo.prj")));
-			INIFile saved = _screens.Main.GetActiveProject().GetPatternFile().Patterns;
+			INIFile saved = _screens.Reopen().GetPatternFile().Patterns;
 			Assert.Equal("1", saved.GetValue("Morning", AppUtil.PatternChimePlayNum));
 			Assert.Equal("08:00:00", saved.GetValue("Morning", string.Format(AppUtil.PatternChimeStartTimeKeyFmt, 1)));
 			Assert.Equal("1", saved.GetValue("Morning", string.Format(AppUtil.PatternChimePlKeyFmt, 1)));

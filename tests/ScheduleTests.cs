@@ -20,15 +20,6 @@ namespace TORNEVAN.Tests
 			_screens.Dispose();
 		}
 
-		private PatternFile Reopen()
-		{
-			Assert.True(_screens.Main.SaveProject());
-			string prj = Path.Combine(_screens.Dir, "Demo", "Demo.prj");
-			Assert.True(_screens.Main.CloseProject());
-			Assert.True(_screens.Main.OpenProject(prj));
-			return _screens.Main.GetActiveProject().GetPatternFile();
-		}
-
 		[Fact]
 		public void AddRenameAndCommentAPattern()
 		{
@@ -44,7 +35,7 @@ namespace TORNEVAN.Tests
 			Assert.True(_screens.Main.HasProjectChanged);
 			Assert.Equal(new System.Collections.ArrayList { "Evening" }, PatternCreation.AllPatterns.GetPatternNames());
 
-			PatternFile reopened = Reopen();
+			PatternFile reopened = _screens.Reopen().GetPatternFile();
 			Assert.Equal(new System.Collections.ArrayList { "Evening" }, reopened.GetPatternNames());
 			Assert.Equal("0", reopened.Patterns.GetValue("Evening", AppUtil.PatternChimePlayNum));
 			Assert.Equal("wake up", _screens.Main.GetActiveProject().GetPatternCommentFile().CommentLst.GetValue("COMMENTS", "Evening"));
@@ -115,7 +106,7 @@ namespace TORNEVAN.Tests
 			Assign(weekly, 1, 3);
 			Assert.Equal("", weekly.TileItem[1].Description);
 
-			Reopen();
+			_screens.Reopen();
 			ScheduleFile schedule = _screens.Main.GetActiveProject().GetScheduleFile();
 			Assert.Equal("Morning", schedule.Schedule.GetValue("ROOT", "MONDAY"));
 			Assert.Null(schedule.Schedule.GetValue("ROOT", "WEDNESDAY"));
@@ -209,7 +200,7 @@ namespace TORNEVAN.Tests
 			((MenuItem)ScreenHelper.Field(yearly, "mnuDel")).PerformClick();
 			Assert.Null(DatePatterns(yearly)[10, 5]);
 
-			Reopen();
+			_screens.Reopen();
 			Assert.Equal("11", _screens.Main.GetActiveProject().GetYearFile().Year.GetValue("YEAR", "MONTH"));
 			INIFile schedule = _screens.Main.GetActiveProject().GetScheduleFile().Schedule;
 			Assert.Equal("Morning", schedule.GetValue("ROOT", "1105"));

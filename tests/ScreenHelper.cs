@@ -157,9 +157,20 @@ namespace TORNEVAN.Tests
 			return null;
 		}
 
-		private static void Raise(Control control, string method, EventArgs e)
+		internal static void Raise(Control control, string method, EventArgs e)
 		{
 			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>
+		/// Saves the project, closes it and opens it again from its files.
+		/// </summary>
+		public FileManager.Project Reopen()
+		{
+			Xunit.Assert.True(Main.SaveProject());
+			Xunit.Assert.True(Main.CloseProject());
+			Xunit.Assert.True(Main.OpenProject(Path.Combine(Dir, "Demo", "Demo.prj")));
+			return Main.GetActiveProject();
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using FileManager;
 using SourceGrid2;
@@ -29,15 +28,6 @@ namespace TORNEVAN.Tests
 			return (Grid)ScreenHelper.Field(settings, name);
 		}
 
-		private Project Reopen()
-		{
-			Assert.True(_screens.Main.SaveProject());
-			string prj = Path.Combine(_screens.Dir, "Demo", "Demo.prj");
-			Assert.True(_screens.Main.CloseProject());
-			Assert.True(_screens.Main.OpenProject(prj));
-			return _screens.Main.GetActiveProject();
-		}
-
 		[Fact]
 		public void RelayNamesAndDeviceSettingsAreSaved()
 		{
@@ -51,7 +41,7 @@ namespace TORNEVAN.Tests
 			ScreenHelper.Type(device, 2, 1, AppUtil.GetMessage("ID_10SEC"));
 			Assert.True(settings.IsDirty());
 
-			SetUpFile setup = Reopen().GetSetUPFile();
+			SetUpFile setup = _screens.Reopen().GetSetUPFile();
 			Assert.Equal("Bell8", setup.RY8Name);
 			Assert.Equal(new byte[] { 2, 1, 10 }, new[] { setup.LCDBackLightSetting, setup.AutoStartSetting, setup.AmpSyncTime });
 			settings = Open();
@@ -98,7 +88,7 @@ namespace TORNEVAN.Tests
 			Grid ext1 = Grid(settings, "grdActivInput1");
 			ScreenHelper.Click(ext1, 3, 0);
 
-			INIFile keys = Reopen().GetKeyFile().Keys;
+			INIFile keys = _screens.Reopen().GetKeyFile().Keys;
 			Assert.Equal(new[] { "PATTERN", "Morning", "DAY" }, new[] { keys.GetValue("FUNCTION1", "TYPE"), keys.GetValue("FUNCTION1", "PATTERN"), keys.GetValue("FUNCTION1", "MODE") });
 			Assert.Equal(new[] { "MAKE", "3" }, new[] { keys.GetValue("FUNCTION2", "TYPE"), keys.GetValue("FUNCTION2", "RY") });
 			Assert.Equal(new[] { "CHIME", "1" }, new[] { keys.GetValue("FUNCTION3", "TYPE"), keys.GetValue("FUNCTION3", "PLAYLIST") });
