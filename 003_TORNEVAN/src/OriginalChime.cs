@@ -1062,6 +1062,7 @@ namespace TORNEVAN
                     DisplayLog(string.Format(AppUtil.GetMessage("MSG_OC_CHIME_LIST_FILE_DELETE"), chimeName));
                 }
             }
+            ifBoxOpt.Dispose();
             // The form is marked dirty whenever the selection was not empty, even if every prompt
             // was declined.
             SetDirty(true);
@@ -1144,6 +1145,7 @@ namespace TORNEVAN
                 // Later rows are not processed and no summary is logged.
                 if (chimeName == string.Empty)	// exception occured before, txtbox was emptied
                 {
+                    ifBoxOpt.Dispose();
                     return true;
                 }
 
@@ -1152,6 +1154,7 @@ namespace TORNEVAN
                 if (!System.IO.File.Exists(orgFile))
                 {
                     this.DisplayLog(string.Format(AppUtil.GetMessage("ERR_OC_FILE_NOT_FOUND"), orgFile));
+                    ifBoxOpt.Dispose();
                     return true;
                 }
                 if (!yestoall)
@@ -1219,6 +1222,7 @@ namespace TORNEVAN
                 deletedChimes++;
                 this.DisplayLog(string.Format(AppUtil.GetMessage("MSG_OC_CHIME_LIB_FILE_DELETE"), chimeName));
             }
+            ifBoxOpt.Dispose();
             this.DisplayLog(string.Format(AppUtil.GetMessage("MSG_OC_CHIME_LIB_DELETE"), deletedChimes));
             this.DisplayLog(AppUtil.GetMessage("ID_OC_READY"));
             return true;

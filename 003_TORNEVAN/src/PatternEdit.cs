@@ -2722,7 +2722,12 @@ namespace TORNEVAN
 
 		private void ShowStepDialog(int row, ref StepData srcStep, ref StepData step, bool newOne)
 		{
-			PatternStepEdit dlgEditStep = new PatternStepEdit(this.grdSteps);
+			using (PatternStepEdit dlgEditStep = new PatternStepEdit(this.grdSteps))
+				ShowStepDialog(dlgEditStep, row, ref srcStep, ref step, newOne);
+		}
+
+		private void ShowStepDialog(PatternStepEdit dlgEditStep, int row, ref StepData srcStep, ref StepData step, bool newOne)
+		{
 			dlgEditStep._newStep = newOne;
 			dlgEditStep.StepNo = row.ToString();
 			dlgEditStep.StartTime = step.StartTime;
