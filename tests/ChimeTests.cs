@@ -121,6 +121,7 @@ namespace TORNEVAN.Tests
 			Import(chime, Wav("bell.wav", 44100, 1));
 			Grid library = Grid(chime, "grdOriginalChimeGrid");
 			ScreenHelper.Click(library, 1, 1);
+			Drive(chime, 1);
 			ScreenHelper.Click(Grid(chime, "grdDeviceChimeGrid"), 1, 1);
 			Click(chime, "btnSelect");
 			_screens.Answer(DialogResult.Yes);
@@ -143,13 +144,29 @@ namespace TORNEVAN.Tests
 		}
 
 		/// <summary>
-		/// Clicks the drive's tile, the second one.
+		/// Clicks a tile: the drive's, the first one, or the device's after it.
 		/// </summary>
-		private static void Drive(OriginalChime chime)
+		private static void Drive(OriginalChime chime, int tile = 0)
 		{
 			ControlListView tiles = (ControlListView)ScreenHelper.Field(chime, "driveTiles");
-			ScreenHelper.Raise(tiles, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, tiles.HorizontalSpacing + 5, 2 * tiles.VerticleSpacing + tiles.ItemHeight + 5, 0));
+			ScreenHelper.Raise(tiles, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, tiles.HorizontalSpacing + 5, (tile + 1) * tiles.VerticleSpacing + tile * tiles.ItemHeight + 5, 0));
 			ScreenHelper.Pump();
+		}
+
+		[Fact]
+		public void TheDrivesChimeListIsShownAndKeptAfterReopening()
+		{
+			OriginalChime chime = Open();
+			Import(chime, Wav("gong.wav", 22050, 2));
+			ScreenHelper.Click(Grid(chime, "grdOriginalChimeGrid"), 1, 1);
+			ScreenHelper.Click(Grid(chime, "grdDeviceChimeGrid"), 3, 1);
+			Click(chime, "btnSelect");
+			_screens.Answer(DialogResult.Yes);
+			Click(chime, "btnExport");
+
+			_screens.Reopen();
+			Assert.Equal("gong", Grid(Open(), "grdDeviceChimeGrid")[3, 1].DisplayText);
+			Assert.Equal("gong", _screens.Reopen().GetChimesListFile().ChimesList.GetValue(" ", "chime03"));
 		}
 
 		[Fact]

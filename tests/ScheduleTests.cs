@@ -212,6 +212,20 @@ namespace TORNEVAN.Tests
 		}
 
 		[Fact]
+		public void DaysSelectedBeforeADeleteOrANewSpanAreNotAssignedLater()
+		{
+			YearlySchedule yearly = YearWithPatterns("Morning");
+			SetSpan(yearly, 2024, 11);
+			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[0], 1);
+			((MenuItem)ScreenHelper.Field(_screens.Main, "mnuEdit")).MenuItems[0].PerformClick();
+			AssignDays(yearly, 1, 0, 8);
+			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[0], 15);
+			SetSpan(yearly, 2024, 10);
+			AssignDays(yearly, 1, 0, 20);
+			Assert.Equal(new[] { null, "Morning", null, "Morning" }, new[] { DatePatterns(yearly)[10, 0], DatePatterns(yearly)[10, 7], DatePatterns(yearly)[10, 14], DatePatterns(yearly)[9, 19] });
+		}
+
+		[Fact]
 		public void ExportTheScheduleToCsv()
 		{
 			YearlySchedule yearly = YearWithPatterns("Morning");

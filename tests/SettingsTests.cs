@@ -101,5 +101,25 @@ namespace TORNEVAN.Tests
 			Assert.Equal("True", Grid(settings, "grdActivInput2")[6, 0].DisplayText);
 			Assert.Equal("RELAY 3", Grid(settings, "grdFuncKey2")[1, 1].DisplayText);
 		}
+
+		[Fact]
+		public void AChimeKeyLeftAtItsFirstChimeIsSavedAndShownAgain()
+		{
+			ChimesListFile chimes = _screens.Main.GetActiveProject().GetChimesListFile();
+			chimes.ChimesList.AddValue(" ", "chime01", "bell");
+			chimes.ChimesList.AddValue(" ", "chime02", "gong");
+			chimes.Save();
+			Settings settings = Open();
+			ScreenHelper.Click(Grid(settings, "grdFuncKey1"), 2, 0);
+			Grid key3 = Grid(settings, "grdFuncKey3");
+			ScreenHelper.Click(key3, 2, 0);
+			ScreenHelper.Type(key3, 2, 1, "chime02");
+			_screens.Answer(DialogResult.OK);
+
+			INIFile keys = _screens.Reopen().GetKeyFile().Keys;
+			Assert.Equal(new[] { "CHIME", "1" }, new[] { keys.GetValue("FUNCTION1", "TYPE"), keys.GetValue("FUNCTION1", "PLAYLIST") });
+			Assert.Equal("chime02", Grid(Open(), "grdFuncKey3")[2, 1].DisplayText);
+			Assert.Equal(0, _screens.Asked);
+		}
 	}
 }

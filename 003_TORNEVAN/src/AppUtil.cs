@@ -129,13 +129,12 @@ namespace TORNEVAN
 
 		/// <summary>
 		/// The places chimes can be exported to. The first entry, the system drive, is not offered;
-		/// then the device reached through the device link, then each drive.
+		/// then each drive, then the device reached through the device link.
 		/// </summary>
 		public static System.Collections.ArrayList GetDriveList()
 		{
 			System.Collections.ArrayList drives = new System.Collections.ArrayList();
 			drives.Add(new DriveInfo(Path.GetPathRoot(Environment.CurrentDirectory), ""));
-			drives.Add(new DriveInfo(GetMessage("ID_OC_DEVICE"), ""));
 			foreach (string folder in DriveFolders)
 			{
 				if (Directory.Exists(folder))
@@ -144,6 +143,7 @@ namespace TORNEVAN
 						drives.Add(new DriveInfo(drive, Path.GetFileName(drive)));
 				}
 			}
+			drives.Add(new DriveInfo(GetMessage("ID_OC_DEVICE"), ""));
 			return drives;
 		}
 

@@ -49,6 +49,7 @@ namespace ErrorLogger
 		{
 			try
 			{
+				Directory.CreateDirectory(Path.GetDirectoryName(LogFile));
 				File.AppendAllText(LogFile, String.Format("{0:yyyy-MM-dd HH:mm:ss} {1}: {2}{3}", DateTime.Now, type, text, Environment.NewLine));
 			}
 			catch (Exception)

@@ -45,7 +45,7 @@ namespace TORNEVAN
 
                 ChimesListFile fileChimes = AppUtil.GetActiveProject().GetChimesListFile();
                 fileChimes.Refresh();
-                _chimeNames = fileChimes.ChimesList.GetKeys(" ");
+                _chimeNames = Array.FindAll(fileChimes.ChimesList.GetKeys(" "), key => key != " ");
 
                 KeyFile keyFile = AppUtil.GetActiveProject().GetKeyFile();
                 keyFile.Refresh();
@@ -293,7 +293,7 @@ namespace TORNEVAN
 
                 ChimesListFile fileChimes = AppUtil.GetActiveProject().GetChimesListFile();
                 fileChimes.Refresh();
-                _chimeNames = fileChimes.ChimesList.GetKeys(" ");
+                _chimeNames = Array.FindAll(fileChimes.ChimesList.GetKeys(" "), key => key != " ");
 
                 KeyFile keyFile = AppUtil.GetActiveProject().GetKeyFile();
                 keyFile.Refresh();

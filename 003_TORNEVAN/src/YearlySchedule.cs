@@ -329,6 +329,7 @@ namespace TORNEVAN
 				}
 				FormathalfYear();
 				this.mnuYear.MenuItems.Clear();
+				this.halfYearCalander.ClearAllSelection();
 
 				for(int i = 0; i < _monthsInCalender; i++)
 				{
@@ -407,6 +408,7 @@ namespace TORNEVAN
 				for (int j = 0; j < 31; j++)
 					this.SelDays[i, j] = null;
 			}
+			this.halfYearCalander.ClearAllSelection();
 		}
 
 		protected override bool OnIsDirty()
