@@ -214,10 +214,13 @@ namespace TORNEVAN.Tests
 		[Fact]
 		public void DaysSelectedBeforeADeleteOrANewSpanAreNotAssignedLater()
 		{
+			_screens.OpenScreen(2);
 			YearlySchedule yearly = YearWithPatterns("Morning");
 			SetSpan(yearly, 2024, 11);
 			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[0], 1);
-			((MenuItem)ScreenHelper.Field(_screens.Main, "mnuEdit")).MenuItems[0].PerformClick();
+			MenuItem edit = (MenuItem)ScreenHelper.Field(_screens.Main, "mnuEdit");
+			Assert.True(edit.Enabled);
+			edit.MenuItems[0].PerformClick();
 			AssignDays(yearly, 1, 0, 8);
 			ScreenHelper.Click(yearly.HalfYearCalander.CalanderMonth[0], 15);
 			SetSpan(yearly, 2024, 10);

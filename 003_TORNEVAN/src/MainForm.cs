@@ -185,6 +185,10 @@ namespace TORNEVAN
 			{
 				if (child.GetType() == ScreenType(e.ItemIndex))
 				{
+					// The settings and chime screens disable the Edit menu while they are shown; the
+					// screens stay open side by side, so it follows the one brought forward (set
+					// first: Mono copies the menu into the bar of a maximized screen).
+					DisableEditMenu(child is Settings || child is OriginalChime);
 					child.Activate();
 					return true;
 				}
@@ -194,6 +198,7 @@ namespace TORNEVAN
 				return false;
 			screen.MdiParent = this;
 			screen.WindowState = FormWindowState.Maximized;
+			DisableEditMenu(screen is Settings || screen is OriginalChime);
 			screen.Show();
 			return true;
 		}
