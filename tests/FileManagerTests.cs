@@ -79,7 +79,7 @@ namespace TORNEVAN.Tests
 			project.GetKeyFile().SetKeySettings("EXT2", FileManagerUtil.Patterns, "Morning", "DAY", "", "", "");
 			project.GetPatternCommentFile().CommentLst.AddValue("COMMENTS", "Morning", "wake up");
 			project.GetYearFile().Year.ModifyValue("YEAR", "YEAR", "2027");
-			project.GetChimesListFile().ChimesList.AddValue(" ", "chime01", "bell");
+			project.GetChimesListFile().ChimesList.ModifyValue(" ", "chime01", "bell");
 			project.GetChimesListFile().ChimesList.ModifyValue(" ", " ", "1");
 			SetUpFile setup = project.GetSetUPFile();
 			setup.AmpSyncTime = 10;
@@ -107,7 +107,7 @@ namespace TORNEVAN.Tests
 			Assert.Equal("DAY", mode);
 			Assert.Equal("wake up", opened.GetPatternCommentFile().CommentLst.GetValue("COMMENTS", "Morning"));
 			Assert.Equal("2027", opened.GetYearFile().Year.GetValue("YEAR", "YEAR"));
-			Assert.Equal(new string[] { " ", "chime01" }, opened.GetChimesListFile().ChimesList.GetKeys(" "));
+			Assert.Equal("1", opened.GetChimesListFile().ChimesList.GetValue(" ", " "));
 			Assert.Equal("bell", opened.GetChimesListFile().ChimesList.GetValue(" ", "chime01"));
 			Assert.Equal(10, opened.GetSetUPFile().AmpSyncTime);
 			Assert.Equal("Gate", opened.GetSetUPFile().RY8Name);

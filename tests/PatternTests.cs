@@ -137,8 +137,7 @@ namespace TORNEVAN.Tests
 			WeeklySchedule weekly = (WeeklySchedule)_screens.OpenScreen(0);
 			ScreenHelper.Type(weekly.PatternGrid, 1, 0, "Morning");
 			INIFile chimes = _screens.Main.GetActiveProject().GetChimesListFile().ChimesList;
-			chimes.ModifyValue(" ", " ", "1");
-			chimes.AddValue(" ", "chime01", "bell");
+			chimes.ModifyValue(" ", "chime01", "bell");
 
 			string end = null;
 			_screens.When<PatternEdit>(delegate(PatternEdit editor)

@@ -68,7 +68,7 @@ namespace TORNEVAN.Tests
 		{
 			ScreenHelper.Type(((WeeklySchedule)_screens.OpenScreen(0)).PatternGrid, 1, 0, "Morning");
 			ChimesListFile chimes = _screens.Main.GetActiveProject().GetChimesListFile();
-			chimes.ChimesList.AddValue(" ", "chime01", "bell.wav");
+			chimes.ChimesList.ModifyValue(" ", "chime01", "bell.wav");
 			chimes.Save();
 			Assert.True(_screens.Main.SaveProject());
 			Settings settings = Open();
@@ -105,10 +105,6 @@ namespace TORNEVAN.Tests
 		[Fact]
 		public void AChimeKeyLeftAtItsFirstChimeIsSavedAndShownAgain()
 		{
-			ChimesListFile chimes = _screens.Main.GetActiveProject().GetChimesListFile();
-			chimes.ChimesList.AddValue(" ", "chime01", "bell");
-			chimes.ChimesList.AddValue(" ", "chime02", "gong");
-			chimes.Save();
 			Settings settings = Open();
 			ScreenHelper.Click(Grid(settings, "grdFuncKey1"), 2, 0);
 			Grid key3 = Grid(settings, "grdFuncKey3");
