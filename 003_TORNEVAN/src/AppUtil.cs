@@ -111,7 +111,7 @@ namespace TORNEVAN
 				_folderSettings = new FolderSettings();
 				_folderSettings.ChimeLib = ConfigurationManager.AppSettings["ChimeLib"];
 				if (_folderSettings.ChimeLib == null || _folderSettings.ChimeLib.Length == 0)
-					_folderSettings.ChimeLib = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ApplicationName), "ChimeLib");
+					_folderSettings.ChimeLib = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ApplicationName, "ChimeLib");
 			}
 			Directory.CreateDirectory(_folderSettings.ChimeLib);
 			return _folderSettings;

@@ -181,14 +181,15 @@ namespace TORNEVAN
 		{
 			if (_project == null)
 				return false;
+			// The settings and chime screens disable the Edit menu while they are shown; the
+			// screens stay open side by side, so it follows the one brought forward (set first:
+			// Mono copies the menu into the bar of a maximized screen).
+			Type type = ScreenType(e.ItemIndex);
+			DisableEditMenu(type == typeof(Settings) || type == typeof(OriginalChime));
 			foreach (Form child in this.MdiChildren)
 			{
-				if (child.GetType() == ScreenType(e.ItemIndex))
+				if (child.GetType() == type)
 				{
-					// The settings and chime screens disable the Edit menu while they are shown; the
-					// screens stay open side by side, so it follows the one brought forward (set
-					// first: Mono copies the menu into the bar of a maximized screen).
-					DisableEditMenu(child is Settings || child is OriginalChime);
 					child.Activate();
 					return true;
 				}
@@ -198,7 +199,6 @@ namespace TORNEVAN
 				return false;
 			screen.MdiParent = this;
 			screen.WindowState = FormWindowState.Maximized;
-			DisableEditMenu(screen is Settings || screen is OriginalChime);
 			screen.Show();
 			return true;
 		}

@@ -287,7 +287,6 @@ namespace TORNEVAN
 			try
 			{
 				this.OnDelete();
-				this.halfYearCalander.ClearAllSelection();
 			}
 			catch (Exception ex)
 			{
