@@ -49,6 +49,8 @@ namespace TORNEVAN.Tests
 			Assert.Equal("Relay1", opened.GetSetUPFile().RY1Name);
 
 			Assert.True(opened.SaveAs("Copy", _dir));
+			Assert.Equal("Copy", opened.GetProjectFile().ProjectName);
+			Assert.Equal(Path.Combine(_dir, "Copy"), opened.GetProjectFile().ProjectPath);
 			Assert.True(opened.Close());
 			PAT600Project copy = new PAT600Project();
 			Assert.True(copy.Open(Path.Combine(_dir, "Copy", "Copy.prj")));
@@ -112,6 +114,28 @@ namespace TORNEVAN.Tests
 			Assert.Equal(10, opened.GetSetUPFile().AmpSyncTime);
 			Assert.Equal("Gate", opened.GetSetUPFile().RY8Name);
 			Assert.Equal("Relay7", opened.GetSetUPFile().RY7Name);
+		}
+
+		[Fact]
+		public void WorkFilesSavedAsAfterTheProjectIsClosedAreWrittenUnderTheNewNames()
+		{
+			PAT600Project project = NewProject("Demo");
+			project.GetKeyFile().SetKeySettings("FUNCTION1", FileManagerUtil.Chimes, "", "", "chime07", "", "");
+			project.GetScheduleFile().Schedule.ModifyValue("ROOT", "MONDAY", "Morning");
+			project.GetYearFile().Year.ModifyValue("YEAR", "YEAR", "2027");
+			Assert.True(project.Close());
+			string copy = Path.Combine(_dir, "Copy");
+			Directory.CreateDirectory(copy);
+			Assert.True(project.GetKeyFile().SaveAs(Path.Combine(copy, "DEFAULT.KEY")));
+			Assert.True(project.GetScheduleFile().SaveAs(Path.Combine(copy, "DEFAULT.SCH")));
+			Assert.True(project.GetYearFile().SaveAs(Path.Combine(copy, "YEAR.INF")));
+			Assert.True(project.GetPatternFile().SaveAs(Path.Combine(copy, "DEFAULT.PAT")));
+			Assert.True(project.GetPlaylistFile().SaveAs(Path.Combine(copy, "DEFAULT.PL")));
+			Assert.True(project.GetPatternCommentFile().SaveAs(Path.Combine(copy, "COMMENT.LST")));
+			Assert.Equal(6, Directory.GetFiles(copy).Length);
+			Assert.Contains("TYPE=CHIME", File.ReadAllText(Path.Combine(copy, "DEFAULT.KEY")));
+			Assert.Contains("MONDAY=Morning", File.ReadAllText(Path.Combine(copy, "DEFAULT.SCH")));
+			Assert.Contains("YEAR=2027", File.ReadAllText(Path.Combine(copy, "YEAR.INF")));
 		}
 
 		[Fact]

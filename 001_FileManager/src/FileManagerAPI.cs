@@ -691,9 +691,12 @@ namespace FileManager
 			try
 			{
 				CreateDefaultYear();
-				// The new name is taken only when WriteIni reports success.
+				// The new name is taken, and true returned, only when WriteIni reports success.
 				if(INIFile.WriteIni(Year, temp))
+				{
 					_fileName = temp;
+					return true;
+				}
 			}
 			catch (Exception e)
 			{
@@ -701,7 +704,7 @@ namespace FileManager
 					FileManagerUtil.GetMessage("YEAR_CREATE_ERR"), e);
 			}
 
-			return true;
+			return false;
 		}
 
 		public bool Open(string fileName)
@@ -758,8 +761,11 @@ namespace FileManager
 			try
 			{
 				// This writes under the current name and then copies to the target. With no
-				// current name set, it fails and throws a FileException.
-				INIFile.WriteIni(Year, _fileName);	
+				// current name set, it writes straight to the target.
+				if(_fileName == null || _fileName.Length == 0)
+					return INIFile.WriteIni(Year, fileName);
+				if(!INIFile.WriteIni(Year, _fileName))
+					return false;
 				FileInfo fileInfo = new FileInfo(_fileName);
 				fileInfo.CopyTo(fileName, true);
 				return true;

@@ -231,8 +231,7 @@ namespace FileManager
 
 			try
 			{
-				INIFile.WriteIni(Keys, _fileName);
-				return true;
+				return INIFile.WriteIni(Keys, _fileName);
 			}
 			catch(Exception e)
 			{
@@ -253,8 +252,12 @@ namespace FileManager
 			{
 				// Writes the current keys to the remembered file first, then copies that file to
 				// fileName, overwriting any existing file. The remembered name stays the same, so
-				// a later Save still writes to the first file.
-				INIFile.WriteIni(Keys, _fileName);
+				// a later Save still writes to the first file. With no remembered file the keys
+				// are written straight to fileName.
+				if(_fileName.Length == 0)
+					return INIFile.WriteIni(Keys, fileName);
+				if(!INIFile.WriteIni(Keys, _fileName))
+					return false;
 				FileInfo fileInfo = new FileInfo(_fileName);
 				fileInfo.CopyTo(fileName, true);
 				return true;

@@ -860,7 +860,15 @@ namespace FileManager
 
 		protected override bool OnSaveAs(string newProjectName, string newFilePath)
 		{
-			return CreateProjectXml(newProjectName, newFilePath);
+			// Like OnCreate, the new name and path are stored once the XML was written, so a
+			// later Save writes the new index.
+			if (CreateProjectXml(newProjectName, newFilePath))
+			{
+				_filePath = newFilePath;
+				_projectName = newProjectName;
+				return true;
+			}
+			return false;
 		}
 
 		protected override bool OnClose()

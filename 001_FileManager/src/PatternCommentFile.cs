@@ -62,8 +62,7 @@ namespace FileManager
                 targetFile = fileName;
             }
 
-            // A false result from WriteIni still leads to true being returned, but _fileName is
-            // left unchanged.
+            // The name is bound and true returned only when WriteIni reports success.
             try
             {
 
@@ -74,6 +73,7 @@ namespace FileManager
                 if (INIFile.WriteIni(CommentLst, targetFile))
                 {
                     _fileName = targetFile;
+                    return (true);
                 }
 
             }
@@ -81,7 +81,7 @@ namespace FileManager
             {
                 throw new FileException(FileManagerUtil.GetMessage("COMMENT_SAVE_ERR"), ex);
             }
-            return (true);
+            return (false);
 
         }
 
@@ -164,8 +164,11 @@ namespace FileManager
             try
             {
 
-                //設定をファイルに保存
-                INIFile.WriteIni(CommentLst, _fileName);
+                //設定をファイルに保存 (紐付いたファイルが無い場合は新しい名前に直接保存)
+                if (_fileName == null || _fileName.Length == 0)
+                    return (INIFile.WriteIni(CommentLst, fileName));
+                if (!INIFile.WriteIni(CommentLst, _fileName))
+                    return (false);
 
                 // 確認のためのファイルコピー処理
                 FileInfo file = new FileInfo(_fileName);

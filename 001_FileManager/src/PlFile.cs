@@ -106,8 +106,11 @@ namespace FileManager
             try
             {
 
-            //設定をファイルに保存
-            INIFile.WriteIni(PlayList, _fileName);
+            //設定をファイルに保存 (紐付いたファイルが無い場合は新しい名前に直接保存)
+            if (_fileName == null || _fileName.Length == 0)
+                return (INIFile.WriteIni(PlayList, fileName));
+            if (!INIFile.WriteIni(PlayList, _fileName))
+                return (false);
         
             // 確認のためのファイルコピー処理
             FileInfo file = new FileInfo(_fileName);

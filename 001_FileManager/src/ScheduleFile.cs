@@ -132,8 +132,11 @@ namespace FileManager
                 try
                 {
 
-                    //設定をファイルに保存
-                    INIFile.WriteIni(Schedule, _fileName);
+                    //設定をファイルに保存 (紐付いたファイルが無い場合は新しい名前に直接保存)
+                    if (_fileName == null || _fileName.Length == 0)
+                        return (INIFile.WriteIni(Schedule, fileName));
+                    if (!INIFile.WriteIni(Schedule, _fileName))
+                        return (false);
             
                     // 確認のためのファイルコピー処理
                     FileInfo file = new FileInfo(_fileName);
