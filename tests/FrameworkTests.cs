@@ -82,6 +82,15 @@ namespace TORNEVAN.Tests
 		}
 
 		[Fact]
+		public void TheFirstViewHoldsTheCurrentMonth()
+		{
+			HalfYearCalendar calendar = new HalfYearCalendar();
+			_form.Controls.Add(calendar);
+			_form.Show();
+			Assert.Contains(calendar.CalanderMonth, month => month.ActiveMonth.Year == DateTime.Now.Year && month.ActiveMonth.Month == DateTime.Now.Month);
+		}
+
+		[Fact]
 		public void PagingCrossesTheYearEnd()
 		{
 			HalfYearCalendar calendar = ShowCalendar(2026, 9);

@@ -344,8 +344,8 @@ namespace Framework.Controls.HalfYearCalendar
             calanderMonth[2] = monthCalendar3;
             calanderMonth[3] = monthCalendar4;
 
-            // Starts on January to April or May to August of the current year; the initial view
-            // never begins at September.
+            // Starts on January to April, May to August or September to December of the current
+            // year, whichever holds the current month.
             for ( int i = 0 ; i < calanderMonth.Length ; i++ )
             {
                 calanderMonth[i].ActiveMonth.Year = System.DateTime.Now.Year;
@@ -353,9 +353,13 @@ namespace Framework.Controls.HalfYearCalendar
                 {
                     calanderMonth[i].ActiveMonth.Month = ( i + 1 );
                 }
-                else
+                else if (System.DateTime.Now.Month < 9)
                 {
                     calanderMonth[i].ActiveMonth.Month = ( i + 5 );
+                }
+                else
+                {
+                    calanderMonth[i].ActiveMonth.Month = ( i + 9 );
                 }
             }
 
