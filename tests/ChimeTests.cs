@@ -130,12 +130,19 @@ namespace TORNEVAN.Tests
 			Assert.True(File.Exists(sent));
 			File.Delete(sent);
 
+			Import(chime, Wav("gong.wav", 22050, 2));
 			ScreenHelper.Click(library, 1, 1);
-			AnswerNext(DialogResult.Yes);
+			library.Rows[2].Select = true;
+			_screens.When<MessageBoxEx>(delegate(MessageBoxEx box)
+			{
+				AnswerNext(DialogResult.No);
+				box.DialogResult = DialogResult.Yes;
+			});
 			((MenuItem)ScreenHelper.Field(chime, "mnuDelete")).PerformClick();
 			ScreenHelper.Pump();
 			Assert.False(File.Exists(Path.Combine(_library, "bell.wav")));
-			Assert.Equal("", library[1, 1].DisplayText);
+			Assert.True(File.Exists(Path.Combine(_library, "gong.wav")));
+			Assert.Equal(new[] { "gong", "" }, new[] { library[1, 1].DisplayText, library[2, 1].DisplayText });
 		}
 
 		private static System.Collections.Generic.IEnumerable<object> Log(OriginalChime chime)

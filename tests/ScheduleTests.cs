@@ -139,9 +139,12 @@ namespace TORNEVAN.Tests
 			AddRelayStep(patterns, "Noon", "12:00:00", "12:10:00");
 			Assign(weekly, 6, 1);
 			Assign(weekly, 0, 2);
+			_screens.Answer(DialogResult.No);
+			Assert.False(_screens.Main.SaveProject());
+			Assert.True(_screens.Main.HasProjectChanged);
 			_screens.Answer(DialogResult.Yes);
 			Assert.True(_screens.Main.SaveProject());
-			Assert.Equal(1, _screens.Asked);
+			Assert.Equal(2, _screens.Asked);
 
 			weekly.CloseScreen();
 			weekly = (WeeklySchedule)_screens.OpenScreen(0);
@@ -151,7 +154,7 @@ namespace TORNEVAN.Tests
 
 			Assign(weekly, 0, 3);
 			Assert.True(_screens.Main.SaveProject());
-			Assert.Equal(1, _screens.Asked);
+			Assert.Equal(2, _screens.Asked);
 			weekly.CloseScreen();
 			weekly = (WeeklySchedule)_screens.OpenScreen(0);
 			Assert.Equal(0, weekly.OverlapCount);
@@ -297,6 +300,23 @@ namespace TORNEVAN.Tests
 			SetSpan(yearly, 2025, 1);
 			Assert.True(_screens.Main.SaveProject());
 			Assert.Equal("Morning", schedule.Schedule.GetValue("ROOT", "0229"));
+
+			AssignDays(yearly, 1, 2, 1);
+			_screens.Answer(DialogResult.Yes);
+			ScreenHelper.Type(yearly.PatternGrid, 1, 0, "");
+			Assert.Null(DatePatterns(yearly)[1, 28]);
+			Assert.Null(DatePatterns(yearly)[2, 0]);
+		}
+
+		[Fact]
+		public void AYearThatIsNotANumberStartsTheSpanAtTheFirstYear()
+		{
+			FileManager.YearFile year = _screens.Reopen().GetYearFile();
+			year.Year.ModifyValue("YEAR", "YEAR", "20x5");
+			Assert.True(year.Save());
+			_screens.Answer(DialogResult.OK);
+			YearlySchedule yearly = (YearlySchedule)_screens.OpenScreen(1);
+			Assert.Equal(2006, yearly.HalfYearCalander.CalanderMonth[0].ActiveMonth.Year);
 		}
 
 		[Fact]
@@ -309,9 +329,12 @@ namespace TORNEVAN.Tests
 			SetSpan(yearly, 2024, 11);
 			AssignDays(yearly, 1, 1, 31);
 			AssignDays(yearly, 2, 2, 1);
+			_screens.Answer(DialogResult.No);
+			Assert.False(_screens.Main.SaveProject());
+			Assert.True(_screens.Main.HasProjectChanged);
 			_screens.Answer(DialogResult.Yes);
 			Assert.True(_screens.Main.SaveProject());
-			Assert.Equal(1, _screens.Asked);
+			Assert.Equal(2, _screens.Asked);
 
 			yearly.CloseScreen();
 			yearly = (YearlySchedule)_screens.OpenScreen(1);

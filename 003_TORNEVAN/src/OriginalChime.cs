@@ -1170,10 +1170,12 @@ namespace TORNEVAN
                                 break;
                             case DialogResult.No:
                                 continue;
-                            // Yes and OK both switch off prompting for the rest of this selection.
+                            // Yes deletes this chime only; OK (Yes to all) switches off prompting
+                            // for the rest of this selection.
                             case DialogResult.OK:
-                            case DialogResult.Yes:
                                 yestoall = true;
+                                break;
+                            case DialogResult.Yes:
                                 break;
                         }
                         if (cancelled)

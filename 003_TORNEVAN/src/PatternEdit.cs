@@ -968,11 +968,16 @@ namespace TORNEVAN
 			try
 			{
 				Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
+				int overlapped = this.OverlappedStepsCnt;
 				if(this.SaveWithOverlap() == false)
 					return;
 				this._gridHandler.UpdateView();
 				if(this.SaveDetails() == false)
+				{
+					// Nothing was saved, so the overlaps keep blinking and the next OK asks again.
+					this.OverlappedStepsCnt = overlapped;
 					return;	
+				}
 				// Makes the closing handler add the saved step count, not the load-time count,
 				// back into PatternCreation.TotalPatternSteps.
 				this._initialSteps = this._newSteps;

@@ -380,11 +380,9 @@ namespace TORNEVAN
                             }
                             else
                             {                                
-								// The comment is filed under PrevValue here, not under the new
-								// name.
 								if (PatternCreation.AllPatterns.Patterns.AddCategory(Value))
                                 {
-                                    _refPatternCreation.PatternComments.CommentLst.AddValue("COMMENTS", PrevValue, _refPatterns[e.Position.Row, 1].DisplayText);
+                                    _refPatternCreation.PatternComments.CommentLst.AddValue("COMMENTS", Value, _refPatterns[e.Position.Row, 1].DisplayText);
                                 }
 									else
                                 {                            

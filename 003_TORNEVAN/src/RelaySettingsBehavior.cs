@@ -43,8 +43,9 @@ namespace TORNEVAN
                 Position pos = new Position(e.Position.Row, 1);
 
                 // This snapshot is the value every rejected entry falls back to. It is also the
-                // baseline that decides whether the project is marked changed.
-                PrevValue = e.Grid.GetCell(pos).GetValue(pos).ToString();
+                // baseline that decides whether the project is marked changed. A cell with no
+                // value gives an empty name.
+                PrevValue = Convert.ToString(e.Grid.GetCell(pos).GetValue(pos));
             }
             catch (Exception ex)
             {

@@ -752,11 +752,11 @@ namespace TORNEVAN
 
 			//message them that even though patterns overlap, we are still saving
 			this.setCurrentFocus();	//when from PatternCreation the focus was on the grid
-			// Answering No leaves the schedule file untouched but still returns true.
+			// Answering No leaves the schedule file untouched and returns false.
 			if ( bKeepGoing && DialogResult.No == MessageBox.Show( AppUtil.GetMessage("ID_PATTERNS_OVERLAP"), 
 				AppUtil.ApplicationName, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) )
 			{
-				return true;
+				return false;
 			}
 
 			//Note this area of code assumes that to save off 

@@ -264,8 +264,11 @@ namespace TORNEVAN
 						{
 							_datePatterns[i,j]=null;
 							// The year is taken from the panel that shows month i, because the
-							// table holds months without years.
-							RefreshOverlap(new DateTime(this.halfYearCalander.CalanderMonth[this._monthIndex[i]].ActiveMonth.Year,i+1,j+1));
+							// table holds months without years. 29 February has no date, and so
+							// no overlap, in a year that is not a leap year.
+							int year = this.halfYearCalander.CalanderMonth[this._monthIndex[i]].ActiveMonth.Year;
+							if (j < DateTime.DaysInMonth(year, i+1))
+								RefreshOverlap(new DateTime(year,i+1,j+1));
 						}
 					}
 				}
@@ -421,18 +424,18 @@ namespace TORNEVAN
 			try
 			{
 				SetCurrentYear();
-				SaveSchedule();
+				saveStatus = SaveSchedule();
 				// SavePatterns runs in both branches. The form stays dirty only when SaveSchedule
 				// left it dirty, for example when the user declined an overlapping save.
 				if (this.DirtyForm)
 				{
-					SavePatterns();
+					saveStatus = SavePatterns() && saveStatus;
 
 					this.SetDirty(true);
 				}
 				else
 				{
-					SavePatterns();
+					saveStatus = SavePatterns() && saveStatus;
 
 					this.SetDirty(false);
 				}
@@ -440,6 +443,7 @@ namespace TORNEVAN
 			}
 			catch (Exception ex)
 			{
+				saveStatus = false;
 				HandleException(ex);
 			}
 			return saveStatus;
@@ -819,6 +823,8 @@ namespace TORNEVAN
                     Cursor.Current = Cursors.WaitCursor;
                     if (result == DialogResult.Yes)
                         this.OnSave();
+                    else if (result == DialogResult.Cancel)
+                        return;
                 }
 
 
@@ -843,6 +849,7 @@ namespace TORNEVAN
                     string fileName = string.Format("{0}", fileDialog.FileName);
                     this.ExportData(fileName);
                 }
+                fileDialog.Dispose();
             }
             catch (Exception exception1)
             {
@@ -865,12 +872,18 @@ namespace TORNEVAN
         {
             CSVFile csvFile = new CSVFile();
             csvFile.Create(fileName);
-            string[,] allScdInfo = this.getScheduleInformation();
-            for (int i = 0; i < allScdInfo.GetLength(0); i++)
+            try
             {
-                csvFile.Add(new string[] { allScdInfo[i, 0], allScdInfo[i, 1] });
+                string[,] allScdInfo = this.getScheduleInformation();
+                for (int i = 0; i < allScdInfo.GetLength(0); i++)
+                {
+                    csvFile.Add(new string[] { allScdInfo[i, 0], allScdInfo[i, 1] });
+                }
             }
-            csvFile.Close();
+            finally
+            {
+                csvFile.Close();
+            }
         }
         // col004 add e
 
@@ -1343,10 +1356,11 @@ namespace TORNEVAN
 			try
 			{
 				defaultYear.Refresh();
-				// A year outside 2006 to 2099 or a month outside 1 to 12 is reset and marks the
-				// form dirty, so the corrected value gets saved.
-				this._selectedYear = int.Parse(defaultYear.Year.GetValue(_yearCategory,_yearKey));
-				this._selectedMonth = int.Parse(defaultYear.Year.GetValue(_yearCategory,_monthKey));
+				// A year outside 2006 to 2099 or a month outside 1 to 12, or one that is not a
+				// number (read as 0), is reset and marks the form dirty, so the corrected value
+				// gets saved.
+				int.TryParse(defaultYear.Year.GetValue(_yearCategory,_yearKey), out this._selectedYear);
+				int.TryParse(defaultYear.Year.GetValue(_yearCategory,_monthKey), out this._selectedMonth);
 
 				if (this._selectedYear < _yearMin || this._selectedYear > _yearMax)
 				{
@@ -1539,10 +1553,10 @@ namespace TORNEVAN
 					AppUtil.ApplicationName,MessageBoxButtons.YesNo,
 					MessageBoxIcon.Question) == DialogResult.No) 
 				{
-					// Declining keeps the form dirty and returns true, so OnSave still goes on to
-					// save the patterns.
+					// Declining keeps the form dirty and returns false, as nothing was saved; OnSave
+					// still goes on to save the patterns.
 					SetDirty(true);
-					return true;
+					return false;
 				}
 			}
 			
