@@ -2063,14 +2063,14 @@ namespace TORNEVAN
 			{
 				grdOriginalChimeGrid.Columns[1].Width = (grdOriginalChimeGrid.Width-69)*60/100;
 				grdOriginalChimeGrid.Columns[2].Width = (grdOriginalChimeGrid.Width-69)*15/100;
-				grdOriginalChimeGrid.Columns[3].Width = (grdOriginalChimeGrid.Width-69)*35/100;
+				grdOriginalChimeGrid.Columns[3].Width = (grdOriginalChimeGrid.Width-69)*25/100;
 
 			}
 			else
 			{
 				grdOriginalChimeGrid.Columns[1].Width = (grdOriginalChimeGrid.Width-85)*60/100;
 				grdOriginalChimeGrid.Columns[2].Width = (grdOriginalChimeGrid.Width-85)*15/100;
-				grdOriginalChimeGrid.Columns[3].Width = (grdOriginalChimeGrid.Width-85)*35/100;
+				grdOriginalChimeGrid.Columns[3].Width = (grdOriginalChimeGrid.Width-85)*25/100;
 			}
 		}
         internal void SelectGridRow(ref SourceGrid2.Grid gridRef, int rowIndex)
