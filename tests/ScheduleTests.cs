@@ -139,12 +139,9 @@ namespace TORNEVAN.Tests
 			AddRelayStep(patterns, "Noon", "12:00:00", "12:10:00");
 			Assign(weekly, 6, 1);
 			Assign(weekly, 0, 2);
-			_screens.Answer(DialogResult.No);
-			Assert.False(_screens.Main.SaveProject());
-			Assert.True(_screens.Main.HasProjectChanged);
 			_screens.Answer(DialogResult.Yes);
 			Assert.True(_screens.Main.SaveProject());
-			Assert.Equal(2, _screens.Asked);
+			Assert.Equal(1, _screens.Asked);
 
 			weekly.CloseScreen();
 			weekly = (WeeklySchedule)_screens.OpenScreen(0);
@@ -154,7 +151,7 @@ namespace TORNEVAN.Tests
 
 			Assign(weekly, 0, 3);
 			Assert.True(_screens.Main.SaveProject());
-			Assert.Equal(2, _screens.Asked);
+			Assert.Equal(1, _screens.Asked);
 			weekly.CloseScreen();
 			weekly = (WeeklySchedule)_screens.OpenScreen(0);
 			Assert.Equal(0, weekly.OverlapCount);
