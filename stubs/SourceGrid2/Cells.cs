@@ -1,5 +1,5 @@
 // Stand-in for the outside grid library SourceGrid2, which no registry serves: the cells, written
-// from the callers in 003_TORNEVAN. A cell keeps its value as given, with a text that is never null.
+// from the callers in TORNEVAN. A cell keeps its value as given, with a text that is never null.
 using System;
 using System.Collections;
 

@@ -1,6 +1,6 @@
 // Stand-in for the outside grid library SourceGrid2, which no registry serves: the data models
 // (what editor a cell gets), visual models (how it is painted) and behaviour models (what it does
-// on focus, clicks, keys and edits), written from the callers in 003_TORNEVAN.
+// on focus, clicks, keys and edits), written from the callers in TORNEVAN.
 using System;
 using System.Drawing;
 

@@ -1,5 +1,5 @@
 // Stand-in for the outside grid library SourceGrid2, which no registry serves: positions, row and
-// column information, event arguments and enums, written from the callers in 003_TORNEVAN.
+// column information, event arguments and enums, written from the callers in TORNEVAN.
 using System;
 using System.Collections;
 using System.Windows.Forms;
