@@ -687,7 +687,7 @@ namespace TORNEVAN
 			this.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("$this.RightToLeft")));
 			this.StartPosition = ((System.Windows.Forms.FormStartPosition)(resources.GetObject("$this.StartPosition")));
 			this.Text = resources.GetString("$this.Text");
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.OriginalChime_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -697,7 +697,7 @@ namespace TORNEVAN
 		/// used to initialize the grids and controls
 		/// triggered by the Form Load event
 		/// </summary>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void OriginalChime_Load(object sender, System.EventArgs e)
 		{	
 			try
 			{
@@ -800,7 +800,7 @@ namespace TORNEVAN
 		{
 			try
 			{
-				// This restores the Edit menu that Form1_Load disabled.
+				// This restores the Edit menu that OriginalChime_Load disabled.
 				AppUtil.GetMainForm().DisableEditMenu(false);
 				this.Close();
 			}

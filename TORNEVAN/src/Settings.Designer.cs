@@ -122,7 +122,7 @@ namespace TORNEVAN
 			this.Controls.Add(this.label7);
 			this.Name = "Settings";
 			this.Text = "Settings";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.Settings_Load);
 			this.ResumeLayout(false);
 		}
 

@@ -33,22 +33,22 @@ namespace TORNEVAN
 				chk_blcd = grdDevSettings[0, 1].GetValue(pos_blcd).ToString();
 				// ON is stored as 0 and OFF as 1. Any other text is stored as 2.
 				if( chk_blcd.Equals(AppUtil.GetMessage("ID_ON"))){
-					spFile.LCDBackLightSetting = byte.Parse("0");
+					spFile.LCDBackLightSetting = 0;
 				}else if( chk_blcd.Equals(AppUtil.GetMessage("ID_OFF"))){
-					spFile.LCDBackLightSetting = byte.Parse("1");
+					spFile.LCDBackLightSetting = 1;
 				}else{
-					spFile.LCDBackLightSetting = byte.Parse("2");
+					spFile.LCDBackLightSetting = 2;
 				}
 
 				SourceGrid2.Position pos_astp = new SourceGrid2.Position(1, 1);
 				chk_astp = grdDevSettings[1, 1].GetValue(pos_astp).ToString();
 				// Continue is stored as 0 and execute as 1. Any other text is stored as 2.
 				if( chk_astp.Equals(AppUtil.GetMessage("ID_CONTINUE"))){
-					spFile.AutoStartSetting = byte.Parse("0");
+					spFile.AutoStartSetting = 0;
 				}else if( chk_astp.Equals(AppUtil.GetMessage("ID_EXEC"))){
-					spFile.AutoStartSetting = byte.Parse("1");
+					spFile.AutoStartSetting = 1;
 				}else{
-					spFile.AutoStartSetting = byte.Parse("2");
+					spFile.AutoStartSetting = 2;
 				}
 
 				SourceGrid2.Position pos_amps = new SourceGrid2.Position(2, 1);
@@ -56,9 +56,9 @@ namespace TORNEVAN
 				// Only the 5 and 10 second texts change AmpSyncTime. Any other text leaves the
 				// value already held by the setup file, and that value is saved unchanged.
 				if( chk_amps.Equals(AppUtil.GetMessage("ID_5SEC"))){
-					spFile.AmpSyncTime = byte.Parse("5");
+					spFile.AmpSyncTime = 5;
 				}else if( chk_amps.Equals(AppUtil.GetMessage("ID_10SEC"))){
-					spFile.AmpSyncTime = byte.Parse("10");
+					spFile.AmpSyncTime = 10;
 				}
 
 				// Save runs only after all three fields are set. An exception in any read above
@@ -73,7 +73,7 @@ namespace TORNEVAN
 		}
 
         /// <summary>
-        /// CheckBoxセルマウスボタンが解放されたした時発生します。
+        /// CheckBoxセルマウスボタンが解放された時発生します。
         /// </summary>
         /// <param name="sender">イベントの発生源</param>
         /// <param name="e">イベント引数</param>
@@ -99,15 +99,14 @@ namespace TORNEVAN
 		#region 外部公開処理
 
         /// <summary>
-        /// リレー機能キー１にSippet＆Deleteします。
+        /// 機能キー１のセルを選ばれた種類に合わせて設定します。
         /// </summary>
 	        public void SetFuncKey1Values(){
-			string pat;
 			// Each row is one option. Column 0 is its checkbox, compared as the text "True".
 			// Columns 1 and 2 hold that option's values: pattern name and mode, relay name, chime
 			// name and volume.
 			string chk_pat = grdFuncKey1[0,0].DisplayText;
-			pat = grdFuncKey1[1,0].DisplayText;
+			string chk_mak = grdFuncKey1[1,0].DisplayText;
 			string chk_chm = grdFuncKey1[2,0].DisplayText;
 			string chk_non = grdFuncKey1[3,0].DisplayText;
 
@@ -144,7 +143,7 @@ namespace TORNEVAN
 				grdFuncKey1[1, 1].DataModel.EnableEdit = false;
 				grdFuncKey1[2, 1].DataModel.EnableEdit = false;
 				grdFuncKey1[2, 2].DataModel.EnableEdit = false;
-			}else if ( "True".Equals(pat) ){
+			}else if ( "True".Equals(chk_mak) ){
 				this._type[0] = Make;
 				grdFuncKey1[0, 1].Value = "";
 				grdFuncKey1[0, 2].Value = "";
@@ -179,13 +178,9 @@ namespace TORNEVAN
 					// unsaved edit in this dialog. For example, 7 selects _volumeNames[7], and a
 					// level outside 0 to 9, such as 12, falls back to _volumeNames[0].
 					// _volumeNames therefore needs at least ten entries.
-					string str1 = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-					int loutput = 0;
-					if( null != str1 ){
-						loutput = int.Parse(str1);
-					}
-					if( 0 <= loutput && loutput <= 9 ){
-						grdFuncKey1[2, 2].Value = this._volumeNames[loutput];
+					int outputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
+					if( 0 <= outputLevel && outputLevel <= 9 ){
+						grdFuncKey1[2, 2].Value = this._volumeNames[outputLevel];
 					}else{
 						grdFuncKey1[2, 2].Value = this._volumeNames[0];
 					}
@@ -213,13 +208,12 @@ namespace TORNEVAN
 		}
 
 		/// <summary>
-		/// リレー機能キー２にSippet＆Deleteします。
+		/// 機能キー２のセルを選ばれた種類に合わせて設定します。
 		/// </summary>
 		public void SetFuncKey2Values(){
-			string pat;
 			// Same rules as SetFuncKey1Values, for key 2, writing _type[1].
 			string chk_pat = grdFuncKey2[0,0].DisplayText;
-			pat = grdFuncKey2[1,0].DisplayText;
+			string chk_mak = grdFuncKey2[1,0].DisplayText;
 			string chk_chm = grdFuncKey2[2,0].DisplayText;
 			string chk_non = grdFuncKey2[3,0].DisplayText;
 
@@ -246,7 +240,7 @@ namespace TORNEVAN
 				grdFuncKey2[1, 1].DataModel.EnableEdit = false;
 				grdFuncKey2[2, 1].DataModel.EnableEdit = false;
 				grdFuncKey2[2, 2].DataModel.EnableEdit = false;
-			}else if ( "True".Equals(pat) ){
+			}else if ( "True".Equals(chk_mak) ){
 				this._type[1] = Make;
 				grdFuncKey2[0, 1].Value = "";
 				grdFuncKey2[0, 2].Value = "";
@@ -275,13 +269,9 @@ namespace TORNEVAN
 					grdFuncKey2[2, 1].Value = this._chimeNames[0];
 				}
 				if( grdFuncKey2[2, 2].Value.Equals("")){
-					string str1 = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-					int loutput = 0;
-					if( null != str1 ){
-						loutput = int.Parse(str1);
-					}
-					if( 0 <= loutput && loutput <= 9 ){
-						grdFuncKey2[2, 2].Value = this._volumeNames[loutput];
+					int outputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
+					if( 0 <= outputLevel && outputLevel <= 9 ){
+						grdFuncKey2[2, 2].Value = this._volumeNames[outputLevel];
 					}else{
 						grdFuncKey2[2, 2].Value = this._volumeNames[0];
 					}
@@ -309,13 +299,12 @@ namespace TORNEVAN
 		}
 
 		/// <summary>
-		/// リレー機能キー３にSippet＆Deleteします。
+		/// 機能キー３のセルを選ばれた種類に合わせて設定します。
 		/// </summary>
 		public void SetFuncKey3Values(){
-			string pat;
 			// Same rules as SetFuncKey1Values, for key 3, writing _type[2].
 			string chk_pat = grdFuncKey3[0,0].DisplayText;
-			pat = grdFuncKey3[1,0].DisplayText;
+			string chk_mak = grdFuncKey3[1,0].DisplayText;
 			string chk_chm = grdFuncKey3[2,0].DisplayText;
 			string chk_non = grdFuncKey3[3,0].DisplayText;
 			if ( "True".Equals(chk_pat) ){
@@ -341,7 +330,7 @@ namespace TORNEVAN
 				grdFuncKey3[1, 1].DataModel.EnableEdit = false;
 				grdFuncKey3[2, 1].DataModel.EnableEdit = false;
 				grdFuncKey3[2, 2].DataModel.EnableEdit = false;
-			}else if ( "True".Equals(pat) ){
+			}else if ( "True".Equals(chk_mak) ){
 				this._type[2] = Make;
 				grdFuncKey3[0, 1].Value = "";
 				grdFuncKey3[0, 2].Value = "";
@@ -370,13 +359,9 @@ namespace TORNEVAN
 					grdFuncKey3[2, 1].Value = this._chimeNames[0];
 				}
 				if( grdFuncKey3[2, 2].Value.Equals("")){
-					string str1 = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-					int loutput = 0;
-					if( null != str1 ){
-						loutput = int.Parse(str1);
-					}
-					if( 0 <= loutput && loutput <= 9 ){
-						grdFuncKey3[2, 2].Value = this._volumeNames[loutput];
+					int outputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
+					if( 0 <= outputLevel && outputLevel <= 9 ){
+						grdFuncKey3[2, 2].Value = this._volumeNames[outputLevel];
 					}else{
 						grdFuncKey3[2, 2].Value = this._volumeNames[0];
 					}
@@ -404,13 +389,12 @@ namespace TORNEVAN
 		}
 
         /// <summary>
-        /// リレー機能キー４にSippet＆Deleteします。
+        /// 機能キー４のセルを選ばれた種類に合わせて設定します。
         /// </summary>
 	        public void SetFuncKey4Values(){
-			string pat;
 			// Same rules as SetFuncKey1Values, for key 4, writing _type[3].
 			string chk_pat = grdFuncKey4[0,0].DisplayText;
-			pat = grdFuncKey4[1,0].DisplayText;
+			string chk_mak = grdFuncKey4[1,0].DisplayText;
 			string chk_chm = grdFuncKey4[2,0].DisplayText;
 			string chk_non = grdFuncKey4[3,0].DisplayText;
 
@@ -437,7 +421,7 @@ namespace TORNEVAN
 				grdFuncKey4[1, 1].DataModel.EnableEdit = false;
 				grdFuncKey4[2, 1].DataModel.EnableEdit = false;
 				grdFuncKey4[2, 2].DataModel.EnableEdit = false;
-			}else if ( "True".Equals(pat) ){
+			}else if ( "True".Equals(chk_mak) ){
 				this._type[3] = Make;
 				grdFuncKey4[0, 1].Value = "";
 				grdFuncKey4[0, 2].Value = "";
@@ -466,13 +450,9 @@ namespace TORNEVAN
 					grdFuncKey4[2, 1].Value = this._chimeNames[0];
 				}
 				if( grdFuncKey4[2, 2].Value.Equals("")){
-					string str1 = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-					int loutput = 0;
-					if( null != str1 ){
-						loutput = int.Parse(str1);
-					}
-					if( 0 <= loutput && loutput <= 9 ){
-						grdFuncKey4[2, 2].Value = this._volumeNames[loutput];
+					int outputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
+					if( 0 <= outputLevel && outputLevel <= 9 ){
+						grdFuncKey4[2, 2].Value = this._volumeNames[outputLevel];
 					}else{
 						grdFuncKey4[2, 2].Value = this._volumeNames[0];
 					}

@@ -25,7 +25,7 @@ namespace TORNEVAN
 {
 	public partial class Settings : CommonForm
 	{
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void Settings_Load(object sender, System.EventArgs e)
 		{
 			try
 			{	
@@ -195,8 +195,7 @@ namespace TORNEVAN
 					return ;
 				}
 
-				Control cntrlSender = ( Control ) sender;
-				fnGrid = cntrlSender as Grid;
+				fnGrid = sender as Grid;
 				if ( fnGrid.FocusColumn == null )
 				{
 					return ;
@@ -452,7 +451,7 @@ namespace TORNEVAN
 				bool isValid = false;
 				for ( int ctr = 0; ctr < ampSettingArray.Length; ctr++ )
 				{
-					if ( int.Parse( ampSyncSetting ).Equals( 05 ) || int.Parse( ampSyncSetting ).Equals( 10 ) )
+					if ( int.Parse( ampSyncSetting ).Equals( 5 ) || int.Parse( ampSyncSetting ).Equals( 10 ) )
 					{
 						isValid = true;
 					}
@@ -460,10 +459,10 @@ namespace TORNEVAN
 
 				if ( !isValid ) 
 				{
-					ampSyncSetting = 5.ToString();
+					ampSyncSetting = "5";
 				}
 				// Turns the 5 or 10 into its display text, ampSettingArray[0] or [1].
-				ampSyncSetting = ( int.Parse( ampSyncSetting ).Equals(05) )	? ampSettingArray[0]:
+				ampSyncSetting = ( int.Parse( ampSyncSetting ).Equals(5) )	? ampSettingArray[0]:
 							     ( int.Parse( ampSyncSetting ).Equals(10) )	? ampSettingArray[1]:
 									ampSyncSetting;
 				grdDevSettings[2,1] = new ComboBox( ampSyncSetting , typeof(string), ampSettingArray, true );

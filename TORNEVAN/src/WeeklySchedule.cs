@@ -154,7 +154,7 @@ namespace TORNEVAN
 			this.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.Name = "WeeklySchedule";
 			this.Text = "PA-T600 Weekly Schedule";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.WeeklySchedule_Load);
 			this.ResumeLayout(false);
 
 		}
@@ -165,7 +165,7 @@ namespace TORNEVAN
 		/// <summary>
 		/// Initialized the form and everything within it.
 		/// </summary>
-		private void Form1_Load(object sender, EventArgs e)
+		private void WeeklySchedule_Load(object sender, EventArgs e)
 		{
 			try
 			{
@@ -698,7 +698,7 @@ namespace TORNEVAN
 			this.grdPatterns.Dock = System.Windows.Forms.DockStyle.None;
 			this.grdPatterns.Top = this.weekTiles.Top;
 			// The grid is placed right of the Assign buttons, so InitializeAssignButton must run
-			// first, as Form1_Load does.
+			// first, as WeeklySchedule_Load does.
 			this.grdPatterns.Left = this.btnAssign[0].Right + _tileGridGap;
 			this.grdPatterns.Height = this.weekTiles.Height;
 			this.grdPatterns.Width = this.Width - 

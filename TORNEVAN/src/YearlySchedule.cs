@@ -206,14 +206,14 @@ namespace TORNEVAN
 			Font = new System.Drawing.Font("Microsoft Sans Serif", (System.Single)(8.25), System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			Name = "YearlySchedule";
 			Text = "Form1";
-			Load += new System.EventHandler(this.Form1_Load);
+			Load += new System.EventHandler(this.YearlySchedule_Load);
 			ResumeLayout(false);
 
 		}
 		#endregion
 		#region Events
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void YearlySchedule_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
