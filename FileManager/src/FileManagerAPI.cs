@@ -39,7 +39,7 @@ namespace FileManager
 		private byte _protocol;
 
 		private byte _fadeLevel;
-		private byte _fadoIncarb;
+		private byte _fadeInCurve;
 		private byte _fadoWat;
 		private byte _fadeOutCurve;
 		private byte _reserve;
@@ -89,10 +89,10 @@ namespace FileManager
 			get{return _fadeLevel;}
 			set{_fadeLevel = value;}
 		}
-		public byte FadoIncarb
+		public byte FadeInCurve
 		{
-			get{return _fadoIncarb;}
-			set{_fadoIncarb = value;}
+			get{return _fadeInCurve;}
+			set{_fadeInCurve = value;}
 		}
 		public byte FadoWat
 		{
@@ -377,7 +377,7 @@ namespace FileManager
 			_serialPort				= 0;
 			_protocol				= 0;
 			_fadeLevel				= 4;
-			_fadoIncarb				= 4;
+			_fadeInCurve				= 4;
 			_fadoWat				= 4;
 			_fadeOutCurve			= 4;
 			_reserve				= 0;
@@ -422,7 +422,7 @@ namespace FileManager
 				bw.Write(_serialPort);
 				bw.Write(_protocol);
 				bw.Write(_fadeLevel);
-				bw.Write(_fadoIncarb);
+				bw.Write(_fadeInCurve);
 				bw.Write(_fadoWat);
 				bw.Write(_fadeOutCurve);
 				bw.Write(_reserve);
@@ -536,7 +536,7 @@ namespace FileManager
 				_serialPort				= br.ReadByte();
 				_protocol				= br.ReadByte();
 				_fadeLevel				= br.ReadByte();
-				_fadoIncarb				= br.ReadByte();
+				_fadeInCurve				= br.ReadByte();
 				_fadoWat				= br.ReadByte();
 				_fadeOutCurve			= br.ReadByte();
 				_reserve				= br.ReadByte();
@@ -653,7 +653,7 @@ namespace FileManager
 		}
 		#endregion Constructors
 
-		#region YearFile Pirvate functions
+		#region YearFile Private functions
 		private void CreateDefaultYear()
 		{
 			// This adds to the existing Year contents and does not start from an empty INIFile.
@@ -679,22 +679,22 @@ namespace FileManager
 		/// <exception>FileException</exception>
 		public bool Create(string fileName)
 		{
-			string temp;
+			string name;
 			if(fileName == null || fileName.Length == 0)
 			{
 				if(_fileName.Length == 0)
 					return false;
-				temp = _fileName;
+				name = _fileName;
 			}
 			else
-				temp = fileName;
+				name = fileName;
 			try
 			{
 				CreateDefaultYear();
 				// The new name is taken, and true returned, only when WriteIni reports success.
-				if(INIFile.WriteIni(Year, temp))
+				if(INIFile.WriteIni(Year, name))
 				{
-					_fileName = temp;
+					_fileName = name;
 					return true;
 				}
 			}

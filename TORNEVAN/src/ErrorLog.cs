@@ -10,9 +10,7 @@ namespace ErrorLogger
 	public enum LogType
 	{
 		FILE,
-		File,
 		ERR,
-		Error,
 		INFO,
 		Exception,
 		MethodResult,

@@ -1068,7 +1068,7 @@ namespace TORNEVAN
 			}
 			catch ( Exception ex ) 
 			{
-				ErrorLog.Write(LogType.Error, ex.Message);
+				ErrorLog.Write(LogType.ERR, ex.Message);
 			} 
 			finally
 			{

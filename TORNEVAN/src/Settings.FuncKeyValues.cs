@@ -67,8 +67,8 @@ namespace TORNEVAN
 			}catch (Exception ex){
 				// The exception is logged first and then shown. It is not rethrown, so callers
 				// cannot tell that the save failed.
-				ErrorLogger.ErrorLog.Write(ErrorLogger.LogType.File, ex);
-				ErrorLogger.ErrorLog.Show(ErrorLogger.LogType.File,ex);
+				ErrorLogger.ErrorLog.Write(ErrorLogger.LogType.FILE, ex);
+				ErrorLogger.ErrorLog.Show(ErrorLogger.LogType.FILE,ex);
 			}
 		}
 
@@ -90,8 +90,8 @@ namespace TORNEVAN
 			}
 			catch (Exception ex) 
 			{
-				ErrorLogger.ErrorLog.Write(ErrorLogger.LogType.File, ex);
-				ErrorLogger.ErrorLog.Show(ErrorLogger.LogType.File,ex);
+				ErrorLogger.ErrorLog.Write(ErrorLogger.LogType.FILE, ex);
+				ErrorLogger.ErrorLog.Show(ErrorLogger.LogType.FILE,ex);
 			}
 		}
 		#endregion 内部処理
