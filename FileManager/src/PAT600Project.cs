@@ -533,7 +533,6 @@ namespace FileManager
 				string plScriptName,
 				string KeyscriptName);
 
-        private ArrayList arr = new ArrayList();
 
 		protected override PatternCommentFile OnGetPatternCommentFile()
 		{

@@ -1269,7 +1269,7 @@ namespace TORNEVAN
 			int updateDate=0;
 			int updateMonth=0;
 			int updateDay = 0;
-			string temp=string.Empty;
+			string patternName=string.Empty;
 			// Keys that do not parse as integers are weekday keys such as "MONDAY" and are skipped
 			// here; only numeric MMdd keys become date assignments.
 			for(i = 0; i < this._patternKeys.Length; i++)
@@ -1277,31 +1277,30 @@ namespace TORNEVAN
 				try
 				{
 					// Date keys are stored as MMdd, so division by 100 yields the month and the
-					// remainder the day; the names are swapped. For example "0315" parses to 315:
-					// updateMonth = 15 (the day), updateDay = 3 (the month), filling
-					// _datePatterns[2, 14] for March 15.
+					// remainder the day. For example "0315" parses to 315: updateMonth = 3 and
+					// updateDay = 15, filling _datePatterns[2, 14] for March 15.
 					updateDate = int.Parse(this._patternKeys[i]);
 				}
 				catch (System.FormatException)
 				{
 					continue;
 				}
-				updateMonth=updateDate % 100;
-				updateDay=(updateDate-updateMonth)/100;
-				temp=defaultSchedule.Schedule.GetValue(_scheduleCategory,_patternKeys[i]);
+				updateDay=updateDate % 100;
+				updateMonth=(updateDate-updateDay)/100;
+				patternName=defaultSchedule.Schedule.GetValue(_scheduleCategory,_patternKeys[i]);
 				// Both ranges are checked so a malformed numeric key cannot index outside the 12 x
 				// 31 table.
-				if (updateDay > 0 && updateDay <= 12 && updateMonth > 0 && updateMonth <= 31)
+				if (updateMonth > 0 && updateMonth <= 12 && updateDay > 0 && updateDay <= 31)
 				{
 					// An assignment whose pattern no longer exists is dropped from the table
 					// instead of being loaded.
-					if (!this.PatternExists(temp))
+					if (!this.PatternExists(patternName))
 					{
-						this._datePatterns[updateDay - 1, updateMonth - 1] = null;
+						this._datePatterns[updateMonth - 1, updateDay - 1] = null;
 						continue;
 					}
 					else
-						this._datePatterns[updateDay - 1, updateMonth - 1] = temp;	
+						this._datePatterns[updateMonth - 1, updateDay - 1] = patternName;	
 				}
 			}
 
