@@ -2181,7 +2181,7 @@ namespace TORNEVAN
             grdDeviceChimeGrid.Top = lblDeviceChime.Bottom;
             // The device grid keeps the same 40 percent height and 40-pixel number column as at
             // load.
-            grdDeviceChimeGrid.Height = (int)((this.Height / 100.0) * 40);
+            grdDeviceChimeGrid.Height = (int)((this.Height / 100.0) * _gridHeightPercent);
 
             grdDeviceChimeGrid.Columns[0].AutoSizeMode = SourceGrid2.AutoSizeMode.None;
             grdDeviceChimeGrid.Columns[0].Width = 40;

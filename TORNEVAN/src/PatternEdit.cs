@@ -1360,8 +1360,7 @@ namespace TORNEVAN
 			int low = 0;
 			int high = collection.Count - 1;
 			int indx = 0;
-            SortOnField sortFld = sortField;
-            switch(sortFld)
+            switch(sortField)
             {
                 case SortOnField.StartTime:
                     // A single entry gives the same answer as the search would: 0 only when that
@@ -1380,7 +1379,7 @@ namespace TORNEVAN
                         // ones, so steps with the same start keep their arrival order. Example:
                         // with starts 08:00, 09:00, 09:00, 10:00 and a time of 09:00, low ends at
                         // 3.
-                        indx = (int)Math.Floor((double)((low + high)/2));
+                        indx = (low + high)/2;
                         if(time >= ((StepData)collection[indx]).StartTimeClk)
                             low=indx+1;
                         else
@@ -1399,7 +1398,7 @@ namespace TORNEVAN
                     }
                     while(low<=high)
                     {
-                        indx = (int)Math.Floor((double)((low + high)/2));
+                        indx = (low + high)/2;
                         if(time >= ((StepData)collection[indx]).EndTimeClk)
                             low=indx+1;
                         else
