@@ -26,19 +26,19 @@ namespace TORNEVAN
                 string relay = "";//Relay
                 string relayMode = "";//Make, Break
                 string relayTime = "";//Time
-                string defPlist = "";
-                string defpalTime = "";
+                string chimeStop = "";
+                string patStop = "";
 
                 Header header4 = new Header();
                 header4.Font = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
 
                 Common common4 = new Common();
 
-                ArrayList daList = _patFile.GetPatternNames();
-                _patNames = new string[daList.Count];
+                ArrayList patternNameList = _patFile.GetPatternNames();
+                _patNames = new string[patternNameList.Count];
 
-                for (int i = 0; i < daList.Count; i++)
-                    _patNames[i] = (string)daList[i];
+                for (int i = 0; i < patternNameList.Count; i++)
+                    _patNames[i] = (string)patternNameList[i];
 
                 int patNamesLen = _patNames.Length;//Duplicate for Variable
                 string defaultPatternName = "";//Duplicate of patternValues
@@ -52,7 +52,7 @@ namespace TORNEVAN
                 // Every ref argument must be assigned before the call, which is why each local
                 // starts as "". keyType decides which row is checked and which values are checked
                 // below.
-                keyFile.ReadKeySettings(CategName, ref keyType, ref pattern, ref defpalTime, ref patternMode, ref plist, ref defPlist, ref relay, ref relayMode, ref relayTime); //4th one default mode
+                keyFile.ReadKeySettings(CategName, ref keyType, ref pattern, ref patStop, ref patternMode, ref plist, ref chimeStop, ref relay, ref relayMode, ref relayTime); //4th one default mode
 
                 bool found = false;
 
@@ -91,9 +91,9 @@ namespace TORNEVAN
 
                 //Assign Function Keys to Grid.
                 if (!CategName.Equals(Activ2))
-                    GetDefaultFuncValues(Index, keyType, pattern, defpalTime, patternMode, plist, defPlist, relay, relayMode, relayTime);
+                    GetDefaultFuncValues(Index, keyType, pattern, patStop, patternMode, plist, chimeStop, relay, relayMode, relayTime);
                 else
-                    GetDefaultActiv2Values(keyType, pattern, defpalTime, patternMode, plist, defPlist, relay, relayMode, relayTime);
+                    GetDefaultActiv2Values(keyType, pattern, patStop, patternMode, plist, chimeStop, relay, relayMode, relayTime);
 
                 // The slot arrays were filled just above from the values as read from the file.
                 // The relay and chime-list corrections below change only what this grid shows and
@@ -274,19 +274,19 @@ namespace TORNEVAN
                 string relay = "";//Relay
                 string relayMode = "";//Make, Break
                 string relayTime = "";//Time
-                string defPlist = "";
-                string defpalTime = "";
+                string chimeStop = "";
+                string patStop = "";
 
                 Header header4 = new Header();
                 header4.Font = new Font("Microsoft Sans Serif", 8, FontStyle.Bold);
 
                 Common common4 = new Common();
 
-                ArrayList daList = _patFile.GetPatternNames();
-                _patNames = new string[daList.Count];
+                ArrayList patternNameList = _patFile.GetPatternNames();
+                _patNames = new string[patternNameList.Count];
 
-                for (int i = 0; i < daList.Count; i++)
-                    _patNames[i] = (string)daList[i];
+                for (int i = 0; i < patternNameList.Count; i++)
+                    _patNames[i] = (string)patternNameList[i];
 
                 int patNamesLen = _patNames.Length;//Duplicate for Variable
                 string defaultPatternName = "";//Duplicate of patternValues
@@ -297,7 +297,7 @@ namespace TORNEVAN
 
                 KeyFile keyFile = AppUtil.GetActiveProject().GetKeyFile();
                 keyFile.Refresh();
-                keyFile.ReadKeySettings(CategName, ref keyType, ref pattern, ref defpalTime, ref patternMode, ref plist, ref defPlist, ref relay, ref relayMode, ref relayTime); //4th one default mode
+                keyFile.ReadKeySettings(CategName, ref keyType, ref pattern, ref patStop, ref patternMode, ref plist, ref chimeStop, ref relay, ref relayMode, ref relayTime); //4th one default mode
 
                 bool found = false;
 
@@ -336,9 +336,9 @@ namespace TORNEVAN
 
                 //Assign Function Keys to Grid.
                 if (!CategName.Equals(Activ2))
-                    GetDefaultFuncValues(Index, keyType, pattern, defpalTime, patternMode, plist, defPlist, relay, relayMode, relayTime);
+                    GetDefaultFuncValues(Index, keyType, pattern, patStop, patternMode, plist, chimeStop, relay, relayMode, relayTime);
                 else
-                    GetDefaultActiv2Values(keyType, pattern, defpalTime, patternMode, plist, defPlist, relay, relayMode, relayTime);
+                    GetDefaultActiv2Values(keyType, pattern, patStop, patternMode, plist, chimeStop, relay, relayMode, relayTime);
 
                 string chime = AppUtil.GetMessage("ID_CHIMELST") + plist;
                 FuncKey.ColumnsCount = Cols;
