@@ -170,7 +170,7 @@ namespace TORNEVAN
 			try
 			{
 				Cursor.Current = Cursors.WaitCursor;
-				this.Visible = false;;
+				this.Visible = false;
 				AppUtil.GetMainForm().StatusBar.Text = AppUtil.GetMessage( "ID_OC_BUSY" );
 				this.AutoScroll = true;
 
@@ -193,7 +193,7 @@ namespace TORNEVAN
 			finally
 			{
 				Cursor.Current = Cursors.Default;
-				this.Visible = true;;
+				this.Visible = true;
 			}
 		}
 
@@ -450,15 +450,15 @@ namespace TORNEVAN
 
 							if (_blinkColor)
 							{
-								tileItems[i].BkImageIndex = 4;
-								tileItems[i].HoverImageIndex = 4;
-								tileItems[i].NormalImageIndex = 4;
+								tileItems[i].BkImageIndex = _dayBlinkImage1;
+								tileItems[i].HoverImageIndex = _dayBlinkImage1;
+								tileItems[i].NormalImageIndex = _dayBlinkImage1;
 							}
 							else
 							{
-								tileItems[i].BkImageIndex = 5;
-								tileItems[i].HoverImageIndex = 5;
-								tileItems[i].NormalImageIndex = 5;
+								tileItems[i].BkImageIndex = _dayBlinkImage2;
+								tileItems[i].HoverImageIndex = _dayBlinkImage2;
+								tileItems[i].NormalImageIndex = _dayBlinkImage2;
 							}
 						}
 					}
@@ -495,7 +495,7 @@ namespace TORNEVAN
 			try
 			{
 				//Find the selected pattern row information. 
-				int rowIndex = ((SourceGrid2.Grid)grdPatterns).Selection.SelectedRows[0].Index;
+				int rowIndex = grdPatterns.Selection.SelectedRows[0].Index;
 
 				//Error check
 				if ( grdPatterns[rowIndex, 0].Value == null )
@@ -708,10 +708,10 @@ namespace TORNEVAN
 
 			//Make the column widths adjust correctly: 30%, 60% and 10% of the
 			//grid width without the scroll bar
-			int a = (grdPatterns.Width - 17);
-			this.grdPatterns.Columns[0].Width = (a * 30) / 100;
-			this.grdPatterns.Columns[1].Width = (a * 60) / 100;
-			this.grdPatterns.Columns[2].Width = a / 10;
+			int widthInside = (grdPatterns.Width - 17);
+			this.grdPatterns.Columns[0].Width = (widthInside * 30) / 100;
+			this.grdPatterns.Columns[1].Width = (widthInside * 60) / 100;
+			this.grdPatterns.Columns[2].Width = widthInside / 10;
 			grdPatterns.Columns[0].AutoSizeMode = SourceGrid2.AutoSizeMode.None;
 			grdPatterns.Columns[1].AutoSizeMode = SourceGrid2.AutoSizeMode.None;
 			grdPatterns.Columns[2].AutoSizeMode = SourceGrid2.AutoSizeMode.None;

@@ -991,10 +991,10 @@ namespace TORNEVAN
             {
                 // Date keys are MMdd, so a slash is inserted before the last two characters. For
                 // example "0305" becomes "03/05".
-                int a = ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Length;
+                int keyLength = ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Length;
                 scdAndPtn[idx, 0] 
-                    = ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Substring(0, a - 2) + "/"
-                    + ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Substring(a - 2, 2);
+                    = ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Substring(0, keyLength - 2) + "/"
+                    + ((scheduleAndPatternClass)scdDateAndPtn[j]).scd.Substring(keyLength - 2, 2);
                 scdAndPtn[idx, 1] 
                     = ((scheduleAndPatternClass)scdDateAndPtn[j]).ptn;
                 ++j;
