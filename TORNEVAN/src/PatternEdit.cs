@@ -2768,7 +2768,7 @@ namespace TORNEVAN
 				step.EndTimeClk = PatternClock.Convert(step.EndTime);
 				step.Activation = dlgEditStep.Activation;					
 				step.StoreEndTime = System.Convert.ToBoolean(dlgEditStep.StoreEndTime);
-				bool b=false;
+				bool isChime=false;
 				if(dlgEditStep.Activation.StartsWith(AppUtil.ActivationMake))
 				{
 					step.ReplayCnt = "";
@@ -2778,7 +2778,7 @@ namespace TORNEVAN
 				{
 					step.ReplayCnt	=	dlgEditStep.ReplayCount;
 					step.Volume		=	dlgEditStep.Volume;
-					b=true;
+					isChime=true;
 				}
 
 				step.RowRef = this.grdSteps.Rows[row];
@@ -2814,7 +2814,7 @@ namespace TORNEVAN
 				}
 				// Volume is stored per play number, so every row with the same activation gets the
 				// new volume.
-				if (b) // it is chime, check for others and update their values
+				if (isChime) // it is chime, check for others and update their values
 				{
 					this.UpdateVolumeOfAllSteps(step.Activation,step.Volume);
 				}

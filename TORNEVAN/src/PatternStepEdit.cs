@@ -1496,9 +1496,9 @@ namespace TORNEVAN
 
 			// Row StepNo - 1 of the grid passed to the constructor is read. New steps therefore
 			// need the grid constructor, and StepNo must parse as an integer.
-			st = (string)owenerGrid[int.Parse(StepNo)-1, 1].DisplayText;
-			et = (string)owenerGrid[int.Parse(StepNo)-1, 2].DisplayText;
-			sa = (string)owenerGrid[int.Parse(StepNo)-1, 3].DisplayText;
+			st = owenerGrid[int.Parse(StepNo)-1, 1].DisplayText;
+			et = owenerGrid[int.Parse(StepNo)-1, 2].DisplayText;
+			sa = owenerGrid[int.Parse(StepNo)-1, 3].DisplayText;
 			sa_edit = cboActivationNo.Text;
 		   
 			string st_edit = string.Format("{0:00}:{1:00}:{2:00}", updStartHr.Value,
