@@ -496,10 +496,10 @@ namespace Framework.Controls.HalfYearCalendar
                     }
                 }
             }
-            int[] ff = new int[2];
-            ff[0] = 255;
-            ff[1] = 255;
-            return ff;
+            int[] noSelection = new int[2];
+            noSelection[0] = 255;
+            noSelection[1] = 255;
+            return noSelection;
         }
 
         /// <summary>
@@ -612,11 +612,11 @@ namespace Framework.Controls.HalfYearCalendar
                 // DateTime.Parse uses the current thread culture, so the day strings have to be in
                 // a format that culture accepts.
                 itemList[i].Date = DateTime.Parse(sd[i]);
-                bool _fff = UpdateSelectedDateInformation(_ptnTblIndex,
+                bool selected = UpdateSelectedDateInformation(_ptnTblIndex,
                                              itemList[i].Date.Day - 1, flg);
                 // A deselected day gets a white background so the earlier highlight is painted
                 // over.
-                if (!_fff)
+                if (!selected)
                 {
                     itemList[i].BackColor1 = Color.White;
                 }                                        
