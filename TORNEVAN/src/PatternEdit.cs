@@ -743,7 +743,7 @@ namespace TORNEVAN
 				// AppUtil.MaxPatternSteps.
 				PatternCreation.TotalPatternSteps = PatternCreation.TotalPatternSteps - _initialSteps;
 				// The trailing blank row is where a new step is entered.
-				this._gridHandler.CreateBlankRow(((Grid)this.grdSteps).RowsCount);
+				this._gridHandler.CreateBlankRow(this.grdSteps.RowsCount);
 				this._gridHandler.UpdateView();
 				if(_blinkOnLoad)
 					LoadNextAndPreviousPatterns(); 
@@ -880,9 +880,9 @@ namespace TORNEVAN
 			}	
 			// The two colours alternate once per tick, every 1000 ms.
 			if(BlinkOk==true) 
-				((SourceGrid2.VisualModels.VisualModelBase)BlinkModel).BackColor = this.OverlapBlinkColor1;
+				BlinkModel.BackColor = this.OverlapBlinkColor1;
 			else 
-				((SourceGrid2.VisualModels.VisualModelBase)BlinkModel).BackColor = this.OverlapBlinkColor2;
+				BlinkModel.BackColor = this.OverlapBlinkColor2;
 			// Overlaps with neighbouring patterns only blink when BlinkOnLoad is set, because
 			// those step lists are only loaded then.
 			if(this.OverlappedStepsCnt > 0 || (this.PatternOverlappedStepCnt > 0 && this.BlinkOnLoad == true))
