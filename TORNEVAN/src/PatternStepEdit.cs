@@ -911,7 +911,7 @@ namespace TORNEVAN
 				_validChime = false;
 
 				// format step no. in lblStep
-				lblStep.Text += StepNo.ToString();
+				lblStep.Text += StepNo;
 
 				string[] timePieces;
 
@@ -921,9 +921,9 @@ namespace TORNEVAN
 
 					if (timePieces.Length >= 3)
 					{
-						decimal startSec = (decimal)int.Parse(timePieces[2]);
-						decimal startMin = (decimal)int.Parse(timePieces[1]);
-						decimal startHr = (decimal)int.Parse(timePieces[0]);
+						decimal startSec = int.Parse(timePieces[2]);
+						decimal startMin = int.Parse(timePieces[1]);
+						decimal startHr = int.Parse(timePieces[0]);
 
 						// A part above the spinner maximum of 999 is carried upward instead of
 						// failing the Value setter. For example, "01:02:1000" loads as seconds at
@@ -950,8 +950,8 @@ namespace TORNEVAN
 						if (startHr > updStartHr.Maximum)
 						{
 							updStartHr.Value = updStartHr.Maximum;
-							updStartMin.Value = (decimal)AppUtil.MaxStartTime.Minute;
-							updStartSec.Value = (decimal)AppUtil.MaxStartTime.Second;
+							updStartMin.Value = AppUtil.MaxStartTime.Minute;
+							updStartSec.Value = AppUtil.MaxStartTime.Second;
 						}
 						else
 							updStartHr.Value = startHr;
@@ -964,9 +964,9 @@ namespace TORNEVAN
 
 					if (timePieces.Length >= 3)
 					{
-						decimal endSec = (decimal)int.Parse(timePieces[2]);
-						decimal endMin = (decimal)int.Parse(timePieces[1]);
-						decimal endHr  = (decimal)int.Parse(timePieces[0]);
+						decimal endSec = int.Parse(timePieces[2]);
+						decimal endMin = int.Parse(timePieces[1]);
+						decimal endHr  = int.Parse(timePieces[0]);
 
 						if (endSec > updEndSec.Maximum)
 						{
@@ -995,9 +995,9 @@ namespace TORNEVAN
 
 						if (endHr >= updEndHr.Maximum)
 						{
-							updEndHr.Value = (decimal)AppUtil.MaxEndTime.Hour;
-							updEndMin.Value = (decimal)AppUtil.MaxEndTime.Minute;
-							updEndSec.Value = (decimal)AppUtil.MaxEndTime.Second;
+							updEndHr.Value = AppUtil.MaxEndTime.Hour;
+							updEndMin.Value = AppUtil.MaxEndTime.Minute;
+							updEndSec.Value = AppUtil.MaxEndTime.Second;
 						}
 						else
 							updEndHr.Value = endHr;
@@ -1021,23 +1021,17 @@ namespace TORNEVAN
 					// update replay count
 					if (_replayCount.Length > 0)
 					{
-						numReplayCount.Value = (decimal)int.Parse(_replayCount);
+						numReplayCount.Value = int.Parse(_replayCount);
 					}
 
 					// update volume
 					if (_volume.Length > 0)
 					{
-						numVolume.Value = (decimal)int.Parse(_volume);
+						numVolume.Value = int.Parse(_volume);
 					}
 					else
 					{
-						string defaultOutputLevel;
-						defaultOutputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-						
-						if(defaultOutputLevel!=null)
-						{
-							numVolume.Value = (decimal)int.Parse(defaultOutputLevel);
-						}                             
+						numVolume.Value = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
 				
 					}
 				}
@@ -1087,7 +1081,7 @@ namespace TORNEVAN
 				// A relay step has no replay count or volume. It always runs in end-time mode,
 				// with the count and volume controls locked.
 				lblActivationNo.Text = optRelay.Text;	// not required to store
-				numReplayCount.Value = (decimal)AppUtil.PatternEndlessReplayCount;
+				numReplayCount.Value = AppUtil.PatternEndlessReplayCount;
 				numVolume.Value = 0;
 
 				numReplayCount.Enabled = false;
@@ -1117,16 +1111,10 @@ namespace TORNEVAN
 			if ( optChime.Checked )
 			{
 				lblActivationNo.Text = optChime.Text;
-				numReplayCount.Value = (decimal)AppUtil.PatternEndlessReplayCount;
+				numReplayCount.Value = AppUtil.PatternEndlessReplayCount;
 				
 				// fetch the volume from setup file
-				string defaultOutputLevel;
-				defaultOutputLevel = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel.ToString();
-						
-				if(defaultOutputLevel!=null)
-				{
-					numVolume.Value = (decimal)int.Parse(defaultOutputLevel);
-				}                             
+				numVolume.Value = AppUtil.GetMainForm().GetActiveProject().GetSetUPFile().OutputLevel;
 
 				numReplayCount.Enabled = false;
 
@@ -1252,9 +1240,9 @@ namespace TORNEVAN
 					PatternClock startTime = new PatternClock((int)updStartHr.Value, (int)updStartMin.Value, (int)updStartSec.Value);
 					PatternClock endTime = new PatternClock((int)updEndHr.Value, (int)updEndMin.Value, (int)updEndSec.Value);
 
-					updEndHr.Value = (decimal)endTime.Hour;
-					updEndMin.Value = (decimal)endTime.Minute;
-					updEndSec.Value = (decimal)endTime.Second;
+					updEndHr.Value = endTime.Hour;
+					updEndMin.Value = endTime.Minute;
+					updEndSec.Value = endTime.Second;
 				}
 			}
 			catch (Exception)
@@ -1537,7 +1525,7 @@ namespace TORNEVAN
 				if ( optEndTime.Checked )
 				{
 					_isEndTimeSelected = true;
-					numReplayCount.Value = (decimal)AppUtil.PatternEndlessReplayCount;
+					numReplayCount.Value = AppUtil.PatternEndlessReplayCount;
 					numReplayCount.Enabled = false;
 					EnableEndTime(true);
 				}
@@ -1558,7 +1546,7 @@ namespace TORNEVAN
 					// not replaced by the default.
 					if ( !_isLoading )
 					{
-						numReplayCount.Value = (decimal)AppUtil.PatternDefaultReplayCountInt;	
+						numReplayCount.Value = AppUtil.PatternDefaultReplayCountInt;	
 					}
 				}
 			}
