@@ -2684,25 +2684,25 @@ namespace TORNEVAN
 		{
 			// ModifyStep calls this only for row 1, so step is created here. It covers 00:00:00 to
 			// 00:00:01 with replay "1" and volume "7".
-			string startTime 	= 	string.Format("00:00:00");
-			string endTime 		= 	string.Format("00:00:01");
+			string startTime 	= 	"00:00:00";
+			string endTime 		= 	"00:00:01";
             string repCount = "1";
-			string actStep 		= 	"7";
-			string chimeV       = null;
+			string volume 		= 	"7";
+			string activation       = null;
 			if(row > 1)
 			{
 				if(this.grdSteps[row-1, 2].DisplayText != "")
 				{
 					startTime 	= 	this.grdSteps[row-1, 1].DisplayText;
 					endTime 	= 	this.grdSteps[row-1, 2].DisplayText;
-					chimeV      =   this.grdSteps[row-1, 3].DisplayText;
+					activation      =   this.grdSteps[row-1, 3].DisplayText;
 					repCount 	= 	this.grdSteps[row-1, 4].DisplayText;
-					actStep 	= 	this.grdSteps[row-1, 5].DisplayText;
+					volume 	= 	this.grdSteps[row-1, 5].DisplayText;
 				}
 				else
 				{
-					startTime	= 	string.Format("00:00:00");
-					endTime		= 	string.Format("00:00:01");
+					startTime	= 	"00:00:00";
+					endTime		= 	"00:00:01";
 				}
 				if(repCount.Equals("0"))
 					step.StoreEndTime	=	true;
@@ -2718,10 +2718,10 @@ namespace TORNEVAN
 			step.StartTime = startTime;
 			step.EndTime = endTime;
 			step.RowRef = rowRef;
-			if(chimeV != null)
-				step.Activation = chimeV;
+			if(activation != null)
+				step.Activation = activation;
 			step.ReplayCnt		=		repCount;
-			step.Volume			=		actStep;
+			step.Volume			=		volume;
 		}
 
 		private void ShowStepDialog(int row, ref StepData srcStep, ref StepData step, bool newOne)
